@@ -624,6 +624,14 @@ namespace TorvoTro
 	{
 		private const long classId = 10L;
 		public const int BAD_VALUE = -1;
+		public const int STATUS_ACTIVE = 1;
+		public const int STATUS_INACTIVE = 0;
+
+		public enum Status : int
+		{
+			Old = STATUS_INACTIVE,
+			New = STATUS_ACTIVE
+		}
 		public int status;
 		public int dongle_id;
 		public int data_sequence_number;

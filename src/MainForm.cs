@@ -10,6 +10,8 @@ using Utility;
 
 namespace TorvoTro
 {
+	public delegate void UICallerDelegate();
+
 	public class MainForm : System.Windows.Forms.Form, IFormOptimized
 	{
         private bool _isLoaded = true;
@@ -677,7 +679,7 @@ namespace TorvoTro
                     if (MivarelConfig.GET_INSTANCE()._iconStyle == 1)
                         _currentDialog = new ConfigFrm(this);
                     else
-                        _currentDialog = new ConfigFrmLarge(this);
+                        _currentDialog = new ConfigFrm(this);
                 }
             }
             else if (_tsbGcs.Equals(sender))
@@ -718,7 +720,7 @@ namespace TorvoTro
                     if (MivarelConfig.GET_INSTANCE()._iconStyle == 1)
                         _currentDialog = new RespFrm(this);
                     else
-                        _currentDialog = new RespFrmLarge(this);
+                        _currentDialog = new RespFrm(this);
                 }
             }
             else if (_tsbLsi.Equals(sender))

@@ -91,6 +91,16 @@ namespace TorvoTro
 		public const int MAX_LSI = 10;
 		public const int MAX_COMMANDS = 5;
         public const int INVALID_VALUE = -1;
+        public const int STATUS_ACTIVE = (int)Status.ACTIVE;
+        /// <summary>
+        /// Marks a patient about to be wiped by the inactivity thread.
+        /// </summary>
+        public const int STATUS_CLEARING = (int)Status.CLOSING;
+        /// <summary>
+        /// Length of the ring of processed record indices, one per R-R interval the peak detector
+        /// holds.
+        /// </summary>
+        public const int FULL_DATA_AMOUNT = 200;
 		
         public char[] unique_id = new char[4];
         public char[] medical_id = new char[8];

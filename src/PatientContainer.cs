@@ -6,6 +6,8 @@ using TorvoTro;
 
 namespace TorvoTro
 {
+    public delegate void ChangedEventHandler(object sender, EventArgs e);
+
     /// <summary>
     /// This holds the fixed tables of patients and dongles and the threads that fill them. Both
     /// tables have MAX_PATIENTS slots, and the slots are reused instead of reallocated.
@@ -21,7 +23,7 @@ namespace TorvoTro
         private Patient[] patientRecords; 
         private Dongle[] dongleRecords;
         private RallenorAdaptor rallenorAdaptor = new RallenorAdaptor();
-        private LsiCalculation lsiCalculation = new LsiCalculation();
+        private NewLsiCalculations lsiCalculation = new NewLsiCalculations();
         private FileClosing _fileClosing;
         private volatile List<PatientConnectionError> _connectionTimouts;
         private const int CONNECTION_ERROR_TIMEOUT_MSEC = 30 * 1000;
@@ -2289,7 +2291,7 @@ namespace TorvoTro
                                               curPp.ToArray(), gcs, posChange);
                                 // The GCS slot is passed as -1, not the extracted value.
                                 double[] input = tempPatient.lsiVars.VarToArrayFakeGcs(-1);
-                                lsiCalculation.hosplsiMLP(input, input.Length, out sysProb, out sysConf);
+                                lsiCalculation.employMLP(input, input.Length, ref sysProb, ref sysConf);
                             }
                             
                             if (sysConf > -1)

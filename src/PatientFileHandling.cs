@@ -14,6 +14,14 @@ namespace TorvoTro
 	public class PatientFileHandling 
 	{
 		private const long classId = 29L;
+		/// <summary>
+		/// Length, in 512-byte records, of one normal read.
+		/// </summary>
+		public const int NORMAL_DATA_PACKET = 1;
+		/// <summary>
+		/// Offset of the most significant byte of a record's 24-bit sequence number.
+		/// </summary>
+		public const int PATIENT_DATA_DSN_MSB = 15;
 		private string _lastError;
 		private StreamReader _reader;
 

@@ -4,6 +4,8 @@ namespace TorvoTro
     using System.Drawing;
     using System.Windows.Forms;
 
+    public delegate void PatientSelectionChanged(object sender, EventArgs e);
+
     public class PatientListView : UserControl
     {
         /// <summary>

@@ -9,6 +9,23 @@ namespace TorvoTro
     /// </summary>
     public static class PatientUtil
     {
+        /// <summary>
+        /// A temperature with no reading, as Patient.INVALID_VALUE.
+        /// </summary>
+        public const float NULL_TEMP = Patient.INVALID_VALUE;
+
+        public enum Bp_Mode
+        {
+            AUTO_MODE = 1,
+            TURBO_MODE = 2
+        }
+
+        public enum Bp_Auto
+        {
+            AUTO_OFF = 0,
+            AUTO_ON = 1
+        }
+
         // Format vital sign data value into a string.
         public static string VitalsToString(int value, int invalid, string invalidString)
         {

@@ -9,7 +9,7 @@ namespace TorvoTro
     /// All state lives in fields, so samples must arrive in order at SAMPLE_RATE, and one instance
     /// follows one signal.
     /// </summary>
-    public class QrsDetector
+    public partial class PeakDetector
     {
 
         //"F" header file defines
@@ -139,14 +139,14 @@ namespace TorvoTro
         /// <summary>
         /// Constructor
         /// </summary>
-        public QrsDetector()
+        private void QrsInit()
         {
             // Resets every buffer and filter, and also feeds one zero sample through the chain, so
             // count and initBlank start at 1.
             this.QRSDet( 0, 1 );
         }
 
-        ~QrsDetector()
+        ~PeakDetector()
         {
         }
         #endregion
@@ -157,7 +157,7 @@ namespace TorvoTro
         /// <param name="datum">raw ecg signal</param>
         /// <param name="init">nonzero to initialize the detector</param>
         /// <returns>0 if QRS not detected, otherwise the detection delay in samples</returns>
-        private Int32 QRSDet( Int32 datum, Int32 init )
+        public Int32 QRSDet( Int32 datum, Int32 init )
         {
             Int32 fdatum;
             Int32 qrsRet = 0;

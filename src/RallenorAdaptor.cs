@@ -5,6 +5,7 @@ namespace TorvoTro
     class RallenorAdaptor
     {
         private const long classId = 41;
+        public const int    RALLENOR_PATIENT_DATA_SIZE = 512;
         public const int    GCS_E = 1;
         public const int    GCS_M = 2;
         public const int    GCS_V = 3;

@@ -16,6 +16,7 @@ namespace TorvoTro
         private const int PACKET_SIZE = 512;
         public const int RALLENOR_UDP_PORT = 2001;
         public const int FILE_UDP_PORT = 2009;
+        public const int SECOND_IN_MILLISECONDS = 1000;
         #endregion
 
         #region Class Variables
@@ -78,7 +79,7 @@ namespace TorvoTro
             _stopThread = true;
             if (receiveSocket != null)
             {
-                receiveSocket.Shutdown(SocketShutdown.Both);
+                // A UDP socket is never connected, so it is closed without a Shutdown.
                 receiveSocket.Close();
             }
             if (sendSocket != null)

@@ -12,7 +12,7 @@ namespace TorvoTro
         StreamWriter writer3;
         string path = Program.DIRECTORY_DRIVE + "\\Documents and Settings\\Administrator\\Desktop\\Test\\";
         string[] filename = new string[] { "6.txt" };
-        NewLsiCalculationsField lsiCalculations = new NewLsiCalculationsField();
+        NewLsiCalculations lsiCalculations = new NewLsiCalculations();
 
         public TestLsi()
         {

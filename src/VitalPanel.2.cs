@@ -173,25 +173,25 @@ namespace TorvoTro
             this._mainForm._alarmHandler.AlarmFromRallenor(this._workingPatient, out this._alHr, out this._alSpo2, out this._alSys, out this._alDia);
             // A value of -1 is passed through unchanged as the "no reading" marker. Any other
             // temperature is multiplied by 10 before the alarm check.
-            this._alTemp = this._mainForm._alarmHandler.CheckAlarm(AlarmHandler.MeasurementId.Temp, _workingPatient.TEMP_VAL == -1 ? _workingPatient.TEMP_VAL : _workingPatient.TEMP_VAL*10);
-            this._alSi = this._mainForm._alarmHandler.CheckAlarm(AlarmHandler.MeasurementId.Si, _workingPatient.SI_VAL);
+            this._alTemp = this._mainForm._alarmHandler.CheckAlarm(AlarmItem.TEMPERATURE, _workingPatient.TEMP_VAL == -1 ? _workingPatient.TEMP_VAL : _workingPatient.TEMP_VAL*10);
+            this._alSi = this._mainForm._alarmHandler.CheckAlarm(AlarmItem.SI, _workingPatient.SI_VAL);
             this._alLsi = 2; //No setting for this, so this will never ring right now.
-            this._alPp = this._mainForm._alarmHandler.CheckAlarm(AlarmHandler.MeasurementId.Pp, _workingPatient.PP_VAL);
-            this._alHrc = this._mainForm._alarmHandler.CheckAlarm(AlarmHandler.MeasurementId.Hrc, _workingPatient.HRC_VAL);
-            this._alHrv = this._mainForm._alarmHandler.CheckAlarm(AlarmHandler.MeasurementId.Hrv, _workingPatient.HFLF_VAL);
-            this._alGcs = this._mainForm._alarmHandler.CheckAlarm(AlarmHandler.MeasurementId.Gcs, _workingPatient.GCS_VAL);
-            this._alRts = this._mainForm._alarmHandler.CheckAlarm(AlarmHandler.MeasurementId.Rts, _workingPatient.RTS_VAL);
-            this._alFts = this._mainForm._alarmHandler.CheckAlarm(AlarmHandler.MeasurementId.Fts,  _workingPatient.FTS_VAL);
-            this._alRadial = this._mainForm._alarmHandler.CheckAlarm(AlarmHandler.MeasurementId.Radial,  _workingPatient.RADIAL_VAL);
+            this._alPp = this._mainForm._alarmHandler.CheckAlarm(AlarmItem.PP, _workingPatient.PP_VAL);
+            this._alHrc = this._mainForm._alarmHandler.CheckAlarm(AlarmItem.HRC, _workingPatient.HRC_VAL);
+            this._alHrv = this._mainForm._alarmHandler.CheckAlarm(AlarmItem.HRV, _workingPatient.HFLF_VAL);
+            this._alGcs = this._mainForm._alarmHandler.CheckAlarm(AlarmItem.GCS, _workingPatient.GCS_VAL);
+            this._alRts = this._mainForm._alarmHandler.CheckAlarm(AlarmItem.RTS, _workingPatient.RTS_VAL);
+            this._alFts = this._mainForm._alarmHandler.CheckAlarm(AlarmItem.FTS,  _workingPatient.FTS_VAL);
+            this._alRadial = this._mainForm._alarmHandler.CheckAlarm(AlarmItem.RADIAL,  _workingPatient.RADIAL_VAL);
             if (_workingDongle == null || _workingDongle.status == 0)
             {
-                this._alRr = this._mainForm._alarmHandler.CheckAlarm(AlarmHandler.MeasurementId.Rr, _workingPatient.RR_VAL);
-                this._alEtco2 = this._mainForm._alarmHandler.CheckAlarm(AlarmHandler.MeasurementId.Etco2, _workingPatient.ETCO2_VAL);
+                this._alRr = this._mainForm._alarmHandler.CheckAlarm(AlarmItem.RR, _workingPatient.RR_VAL);
+                this._alEtco2 = this._mainForm._alarmHandler.CheckAlarm(AlarmItem.ETCO2, _workingPatient.ETCO2_VAL);
             }
             else
             {
-                this._alRr = this._mainForm._alarmHandler.CheckAlarm(AlarmHandler.MeasurementId.Rr, _workingDongle.RR_VAL);
-                this._alEtco2 = this._mainForm._alarmHandler.CheckAlarm(AlarmHandler.MeasurementId.Etco2, _workingDongle.ETCO2_VAL);
+                this._alRr = this._mainForm._alarmHandler.CheckAlarm(AlarmItem.RR, _workingDongle.RR_VAL);
+                this._alEtco2 = this._mainForm._alarmHandler.CheckAlarm(AlarmItem.ETCO2, _workingDongle.ETCO2_VAL);
             }
 
             // The NIBP label takes the more severe of the systolic and diastolic alarm levels.

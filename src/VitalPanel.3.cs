@@ -358,7 +358,7 @@ namespace TorvoTro
             {
                 if (alarmForm == null || !alarmForm.Visible)
                 {
-                    alarmForm = new AlarmFrm((VelvaLorForm)_mainForm, (int)Strip.co2, 0);
+                    alarmForm = new AlarmFrm(_mainForm, AlarmItem.ETCO2, 0);
                     alarmForm.Text = "EtCO2 Alarm Control";
                 }
             }
@@ -366,7 +366,7 @@ namespace TorvoTro
             {
                 if (alarmForm == null || !alarmForm.Visible)
                 {
-                    alarmForm = new AlarmFrm((VelvaLorForm)_mainForm, (int)Strip.resprate, 0);
+                    alarmForm = new AlarmFrm(_mainForm, AlarmItem.RR, 0);
                     alarmForm.Text = "Respitory Rate Alarm Control";
                 }
             }
@@ -374,7 +374,7 @@ namespace TorvoTro
             {
                 if (alarmForm == null || !alarmForm.Visible)
                 {
-                    alarmForm = new AlarmFrm((VelvaLorForm)_mainForm, (int)Strip.gcs, 0);
+                    alarmForm = new AlarmFrm(_mainForm, AlarmItem.GCS, 0);
                     alarmForm.Text = "Glasgow Coma Score Alarm Control";
                 }
             }
@@ -382,7 +382,7 @@ namespace TorvoTro
             {
                 if (alarmForm == null || !alarmForm.Visible)
                 {
-                    alarmForm = new AlarmFrm((VelvaLorForm)_mainForm, (int)Strip.nbpdia, 0);
+                    alarmForm = new AlarmFrm(_mainForm, AlarmItem.DBP, 0);
                     alarmForm.Text = "Diastolic Alarm Control";
                 }
             }
@@ -390,7 +390,7 @@ namespace TorvoTro
             {
                 if (alarmForm == null || !alarmForm.Visible)
                 {
-                    alarmForm = new AlarmFrm((VelvaLorForm)_mainForm, (int)Strip.hr, 0);
+                    alarmForm = new AlarmFrm(_mainForm, AlarmItem.HR, 0);
                     alarmForm.Text = "Heart Rate Alarm Control";
                 }
             }
@@ -398,7 +398,7 @@ namespace TorvoTro
             {
                 if (alarmForm == null || !alarmForm.Visible)
                 {
-                    alarmForm = new AlarmFrm((VelvaLorForm)_mainForm, (int)Strip.spo2, 0);
+                    alarmForm = new AlarmFrm(_mainForm, AlarmItem.SPO2, 0);
                     alarmForm.Text = "SpO2 Alarm Control";
                 }
             }
@@ -406,7 +406,7 @@ namespace TorvoTro
             {
                 if (alarmForm == null || !alarmForm.Visible)
                 {
-                    alarmForm = new AlarmFrm((VelvaLorForm)_mainForm, (int)Strip.nbpsys, 0);
+                    alarmForm = new AlarmFrm(_mainForm, AlarmItem.SBP, 0);
                     alarmForm.Text = "Systolic Alarm Control";
                 }
             }
@@ -414,7 +414,7 @@ namespace TorvoTro
             {
                 if (alarmForm == null || !alarmForm.Visible)
                 {
-                    alarmForm = new AlarmFrm((VelvaLorForm)_mainForm, (int)Strip.ABP, 0);
+                    alarmForm = new AlarmFrm(_mainForm, AlarmItem.PP, 0);
                     alarmForm.Text = "Pulse Pressure Alarm Control";
                 }
             }
@@ -422,7 +422,7 @@ namespace TorvoTro
             {
                 if (alarmForm == null || !alarmForm.Visible)
                 {
-                    alarmForm = new AlarmFrm((VelvaLorForm)_mainForm, (int)Strip.HRC, 1);
+                    alarmForm = new AlarmFrm(_mainForm, AlarmItem.HRC, 1);
                     alarmForm.Text = "HRC Alarm Control";
                 }
             }
@@ -430,7 +430,7 @@ namespace TorvoTro
             {
                 if (alarmForm == null || !alarmForm.Visible)
                 {
-                    alarmForm = new AlarmFrm((VelvaLorForm)_mainForm, (int)Strip.HRV, 1);
+                    alarmForm = new AlarmFrm(_mainForm, AlarmItem.HRV, 1);
                     alarmForm.Text = "HRV Alarm Control";
                 }
             }
@@ -438,7 +438,7 @@ namespace TorvoTro
             {
                 if (alarmForm == null || !alarmForm.Visible)
                 {
-                    alarmForm = new AlarmFrm((VelvaLorForm)_mainForm, (int)Strip.lsi, 0);
+                    alarmForm = new AlarmFrm(_mainForm, AlarmItem.LSI, 0);
                     alarmForm.Text = "LSI Alarm Control";
                 }
             }
@@ -446,7 +446,7 @@ namespace TorvoTro
             {
                 if (alarmForm == null || !alarmForm.Visible)
                 {
-                    alarmForm = new AlarmFrm((VelvaLorForm)_mainForm, (int)Strip.temperature, 1);
+                    alarmForm = new AlarmFrm(_mainForm, AlarmItem.TEMPERATURE, 1);
                     alarmForm.Text = "Temperature Alarm Control";
                 }
             }
@@ -454,7 +454,7 @@ namespace TorvoTro
             {
                 if (alarmForm == null || !alarmForm.Visible)
                 {
-                    alarmForm = new AlarmFrm((VelvaLorForm)_mainForm, (int)Strip.si, 0);
+                    alarmForm = new AlarmFrm(_mainForm, AlarmItem.SI, 0);
                     alarmForm.Text = "SI Alarm Control";
                 }
             }

@@ -643,9 +643,9 @@ namespace TorvoTro
 			_mainForm._alarmHandler.AlarmFromRallenor(_workingPatient, out _alHr, out _alSpo2, out _alSys, out _alDia);
             // Temperature is multiplied by 10 before the check. The −1 marker for "no reading" is
             // passed unchanged so it is not turned into −10.
-            _alTemp = _mainForm._alarmHandler.CheckAlarm(Metrics.ALARM_TEMP, (_workingPatient.TEMP_VAL == -1 ? _workingPatient.TEMP_VAL : _workingPatient.TEMP_VAL*10));
-            _alGcs = _mainForm._alarmHandler.CheckAlarm(Metrics.ALARM_GCS, _workingPatient.GCS_VAL);
-            _alRr = _mainForm._alarmHandler.CheckAlarm(Metrics.ALARM_RR, _workingPatient.RR_VAL);
+            _alTemp = _mainForm._alarmHandler.CheckAlarm(AlarmItem.TEMPERATURE, (_workingPatient.TEMP_VAL == -1 ? _workingPatient.TEMP_VAL : _workingPatient.TEMP_VAL*10));
+            _alGcs = _mainForm._alarmHandler.CheckAlarm(AlarmItem.GCS, _workingPatient.GCS_VAL);
+            _alRr = _mainForm._alarmHandler.CheckAlarm(AlarmItem.RR, _workingPatient.RR_VAL);
 
 			// The NIBP heading takes the larger of the systolic and diastolic codes.
 			_alNibp = Math.Max(_alSys, _alDia);
@@ -1231,7 +1231,7 @@ namespace TorvoTro
 			{
 				if (alarmForm == null || !alarmForm.Visible)
 				{
-					alarmForm = new AlarmFrm(_mainForm, Metrics.ALARM_RR, 0);
+					alarmForm = new AlarmFrm(_mainForm, AlarmItem.RR, 0);
 					alarmForm.Text = "Respitory Rate Alarm Control";
 				}
 			}
@@ -1239,7 +1239,7 @@ namespace TorvoTro
 			{
 				if (alarmForm == null || !alarmForm.Visible)
 				{
-					alarmForm = new AlarmFrm(_mainForm, Metrics.ALARM_GCS, 0);
+					alarmForm = new AlarmFrm(_mainForm, AlarmItem.GCS, 0);
 					alarmForm.Text = "Glasgow Coma Score Alarm Control";
 				}
 			}
@@ -1247,7 +1247,7 @@ namespace TorvoTro
 			{
 				if (alarmForm == null || !alarmForm.Visible)
 				{
-					alarmForm = new AlarmFrm(_mainForm, Metrics.ALARM_TEMP, 1);
+					alarmForm = new AlarmFrm(_mainForm, AlarmItem.TEMPERATURE, 1);
 					alarmForm.Text = "Temperature Alarm Control";
 				}
 			}

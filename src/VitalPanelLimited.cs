@@ -2058,12 +2058,12 @@ namespace TorvoTro
 			_mainForm._alarmHandler.AlarmFromRallenor(_workingPatient, out _alHr, out _alSpo2, out _alSys, out _alDia);
 
 			//RALLENOR handles cuts off data after the 0 decimal place, TB does conversion itself
-			_alTemp = _mainForm._alarmHandler.CheckAlarm(AlarmManagement.AlarmTypes.TEMP,
+			_alTemp = _mainForm._alarmHandler.CheckAlarm(AlarmItem.TEMPERATURE,
 			                                             (_workingPatient.TEMP_VAL == -1)
 			                                             	? _workingPatient.TEMP_VAL
 			                                             	: (_workingPatient.TEMP_VAL*10));
-			_alGcs = _mainForm._alarmHandler.CheckAlarm(AlarmManagement.AlarmTypes.GCS, _workingPatient.GCS_VAL);
-			_alRr = _mainForm._alarmHandler.CheckAlarm(AlarmManagement.AlarmTypes.RR, _workingPatient.RR_VAL);
+			_alGcs = _mainForm._alarmHandler.CheckAlarm(AlarmItem.GCS, _workingPatient.GCS_VAL);
+			_alRr = _mainForm._alarmHandler.CheckAlarm(AlarmItem.RR, _workingPatient.RR_VAL);
 			// The NIBP heading takes the worse of the systolic and diastolic levels.
 			_alNibp = Math.Max(_alSys, _alDia);
 
@@ -2722,11 +2722,11 @@ namespace TorvoTro
 				{
 					if (MivarelConfig.GET_INSTANCE()._iconStyle == 1)
 					{
-						alarmForm = new AlarmFrm(_mainForm, AlarmManagement.AlarmTypes.RR, AlarmLimit.ACTIVELIMIT);
+						alarmForm = new AlarmFrm(_mainForm, AlarmItem.RR, 0);
 					}
 					else
 					{
-						alarmForm = new AlarmFrmLarge(_mainForm, AlarmManagement.AlarmTypes.RR, AlarmLimit.ACTIVELIMIT);
+						alarmForm = new AlarmFrm(_mainForm, AlarmItem.RR, 0);
 					}
 					alarmForm.Text = "Respitory Rate Alarm Control";
 				}
@@ -2737,11 +2737,11 @@ namespace TorvoTro
 				{
 					if (MivarelConfig.GET_INSTANCE()._iconStyle == 1)
 					{
-						alarmForm = new AlarmFrm(_mainForm, AlarmManagement.AlarmTypes.GCS, AlarmLimit.ACTIVELIMIT);
+						alarmForm = new AlarmFrm(_mainForm, AlarmItem.GCS, 0);
 					}
 					else
 					{
-						alarmForm = new AlarmFrmLarge(_mainForm, AlarmManagement.AlarmTypes.GCS, AlarmLimit.ACTIVELIMIT);
+						alarmForm = new AlarmFrm(_mainForm, AlarmItem.GCS, 0);
 					}
 					alarmForm.Text = "Glasgow Coma Score Alarm Control";
 				}
@@ -2754,11 +2754,11 @@ namespace TorvoTro
 					{
 						// Temperature uses the decimal limit type, while RR and GCS use the
 						// whole-number active limit.
-						alarmForm = new AlarmFrm(_mainForm, AlarmManagement.AlarmTypes.TEMP, AlarmLimit.DECIMALLIMIT);
+						alarmForm = new AlarmFrm(_mainForm, AlarmItem.TEMPERATURE, 1);
 					}
 					else
 					{
-						alarmForm = new AlarmFrmLarge(_mainForm, AlarmManagement.AlarmTypes.TEMP, AlarmLimit.DECIMALLIMIT);
+						alarmForm = new AlarmFrm(_mainForm, AlarmItem.TEMPERATURE, 1);
 					}
 					alarmForm.Text = "Temperature Alarm Control";
 				}

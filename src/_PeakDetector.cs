@@ -4,7 +4,7 @@ namespace TorvoTro
 	/// Finds R-peaks in 230-sample blocks of a live ECG stream. Four clean blocks fill a 920-sample
 	/// calibration window; after that each block is scanned against adaptive thresholds.
 	/// </summary>
-	public class _PeakDetector
+	public partial class PeakDetector
 	{
 		private const long classId = 39L;
 		/// <summary>
@@ -42,7 +42,7 @@ namespace TorvoTro
 		private bool peaks_full;
 		public int last_dsn;
 
-		public _PeakDetector()
+		public PeakDetector()
 		{
 			this.peaks_full = false;
 			this.slope = new int[5];
@@ -63,6 +63,17 @@ namespace TorvoTro
 				this.threshDetect[i] = new Decision();
 			}
 			this.last_dsn = 0;
+			this.QrsInit();
+		}
+
+		/// <summary>
+		/// Feeds the 230 ECG samples of record dsn without gain control; last_dsn then names the
+		/// next record to feed.
+		/// </summary>
+		public int Process(int[] buffer, int dsn)
+		{
+			this.last_dsn = dsn;
+			return this.process(buffer, false);
 		}
 
 		/// <summary>
@@ -803,7 +814,7 @@ namespace TorvoTro
 			return 1;
 		}
 
-		public bool IsPeaksFull()
+		public bool IsPeakFull()
 		{
 			return this.peaks_full;
 		}
@@ -815,6 +826,19 @@ namespace TorvoTro
 				return this.peaks_in_msec;
 			}
 			return this.peaks_in_sec;
+		}
+
+		/// <summary>
+		/// The R-R intervals in milliseconds, oldest first.
+		/// </summary>
+		public int[] GetPeaks()
+		{
+			int[] intervals = new int[this.peaks.Length];
+			for (int i = 0; i < intervals.Length; i++)
+			{
+				intervals[i] = this.peaks[(this.peak_count + i) % this.peaks.Length] * 1000 / 230;
+			}
+			return intervals;
 		}
 	}
 }
