@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using System.Net;
+using MonitorStandIn;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
@@ -51,9 +53,29 @@ namespace TorvoTro.Tests
             return station;
         }
 
+        /// <summary>Starts a stand-in monitor sending to this station's UDP 2001.</summary>
+        public static BedsideMonitor Monitor(string uniqueId, int firstDsn = 0)
+        {
+            BedsideMonitor monitor = new BedsideMonitor(uniqueId);
+            monitor.Start(new IPEndPoint(IPAddress.Loopback, 2001), firstDsn);
+            return monitor;
+        }
+
+        public Patient WaitForPatient(string uniqueId, int milliseconds = 5000)
+        {
+            Patient patient = null;
+            WaitFor(() => (patient = Container.GetPatientById(uniqueId.ToCharArray())) != null, milliseconds);
+            return patient;
+        }
+
         public static object Get(object owner, string name)
         {
             return owner.GetType().GetField(name, ANY).GetValue(owner);
+        }
+
+        public static void Click(object form, string button)
+        {
+            ((Button)Get(form, button)).PerformClick();
         }
 
         /// <summary>Lets the form's timers and painting run for the given time.</summary>
