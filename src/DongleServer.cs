@@ -40,9 +40,9 @@ namespace TorvoTro
         {
             if (receiveSocket != null)
             {
-                // Shutting down makes a pending BeginReceiveFrom complete, and the callback then
-                // swallows the failure to re-arm.
-                receiveSocket.Shutdown(SocketShutdown.Both);
+                // A UDP socket is never connected, so it is closed without a Shutdown; closing
+                // makes a pending BeginReceiveFrom complete, and the callback then swallows the
+                // failure to re-arm.
                 receiveSocket.Close();
             }
         }

@@ -20,6 +20,7 @@ namespace TorvoTro
 		MainForm 							_mainform;
 		RallenorServer						_server;
 		RallenorServer						_fileUdpServer;
+		DongleServer						_dongleServer;
 		// -------------------------------Constructors
 		public MainClass ()
 		{
@@ -30,6 +31,7 @@ namespace TorvoTro
 			_mainform.FormClosing += new FormClosingEventHandler (OnMainformClosing);
 			_mainform.FormClosed += new FormClosedEventHandler (OnMainformClosed);
 			_server = 			new RallenorServer (_patientList);
+			_dongleServer = 	new DongleServer (_patientList);
 			// Starting in the constructor means the server listens on port 2001 and the form is
 			// shown as soon as this context exists.
 			Start ();
@@ -47,11 +49,13 @@ namespace TorvoTro
 		void OnMainformClosing (object sender, FormClosingEventArgs e)
 		{
 			_server.Shutdown ();
+			_dongleServer.Shutdown ();
 		}
 		
 		public void Start ()
 		{
 			_server.ConnectServer (2001);
+			_dongleServer.ConnectServer (DongleServer.DONGLE_UDP_PORT);
 			_mainform.Show();
 		}
 		

@@ -615,8 +615,6 @@ namespace TorvoTro
                     _rallenorAdaptor.ExtractDongleWaveform(_gResp._graphData, data);
                 }
 
-                _rallenorAdaptor.ExtractWaveforms(_gEcg._graphData, _gResp._graphData, _gPleth._graphData, data); // extract waveforms
-
                 UpdateWaveforms(true);
             }
         }

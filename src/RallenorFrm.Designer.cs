@@ -164,7 +164,7 @@ namespace TorvoTro
             this._gbxAuthorization.TabIndex = 12;
             this._gbxAuthorization.TabStop = false;
             this._gbxAuthorization.Text = "Authorization";
-            this._gbxAuthorization.Visible = false;
+            this._gbxAuthorization.Visible = true;
             // 
             // _lblLogin
             // 
@@ -182,7 +182,7 @@ namespace TorvoTro
             this._btnLogin.TabIndex = 6;
             this._btnLogin.Text = "Login";
             this._btnLogin.UseVisualStyleBackColor = true;
-            this._btnLogin.Visible = false;
+            this._btnLogin.Visible = true;
             this._btnLogin.Click += new System.EventHandler(this._btnLogin_Click);
             // 
             // _tbxPassword
@@ -191,7 +191,7 @@ namespace TorvoTro
             this._tbxPassword.Name = "_tbxPassword";
             this._tbxPassword.Size = new System.Drawing.Size(99, 20);
             this._tbxPassword.TabIndex = 5;
-            this._tbxPassword.Visible = false;
+            this._tbxPassword.Visible = true;
             // 
             // _tbxUsername
             // 
@@ -199,7 +199,7 @@ namespace TorvoTro
             this._tbxUsername.Name = "_tbxUsername";
             this._tbxUsername.Size = new System.Drawing.Size(99, 20);
             this._tbxUsername.TabIndex = 4;
-            this._tbxUsername.Visible = false;
+            this._tbxUsername.Visible = true;
             // 
             // _lblPassword
             // 
@@ -209,7 +209,7 @@ namespace TorvoTro
             this._lblPassword.Size = new System.Drawing.Size(56, 13);
             this._lblPassword.TabIndex = 3;
             this._lblPassword.Text = "Password:";
-            this._lblPassword.Visible = false;
+            this._lblPassword.Visible = true;
             // 
             // _lblUsername
             // 
@@ -219,7 +219,7 @@ namespace TorvoTro
             this._lblUsername.Size = new System.Drawing.Size(58, 13);
             this._lblUsername.TabIndex = 2;
             this._lblUsername.Text = "Username:";
-            this._lblUsername.Visible = false;
+            this._lblUsername.Visible = true;
             // 
             // _groupBox3
             // 
@@ -232,7 +232,7 @@ namespace TorvoTro
             this._groupBox3.TabIndex = 15;
             this._groupBox3.TabStop = false;
             this._groupBox3.Text = "EtCO2 Dongle Control";
-            this._groupBox3.Visible = false;
+            this._groupBox3.Visible = true;
             // 
             // _lblDongle
             // 
@@ -242,7 +242,7 @@ namespace TorvoTro
             this._lblDongle.Size = new System.Drawing.Size(40, 13);
             this._lblDongle.TabIndex = 2;
             this._lblDongle.Text = "Status:";
-            this._lblDongle.Visible = false;
+            this._lblDongle.Visible = true;
             // 
             // _btnDongle
             // 
@@ -252,7 +252,7 @@ namespace TorvoTro
             this._btnDongle.TabIndex = 1;
             this._btnDongle.Text = "Connect";
             this._btnDongle.UseVisualStyleBackColor = true;
-            this._btnDongle.Visible = false;
+            this._btnDongle.Visible = true;
             this._btnDongle.Click += new System.EventHandler(this._btnDongle_Click);
             // 
             // _lbDongle
@@ -262,7 +262,7 @@ namespace TorvoTro
             this._lbDongle.Name = "_lbDongle";
             this._lbDongle.Size = new System.Drawing.Size(221, 69);
             this._lbDongle.TabIndex = 0;
-            this._lbDongle.Visible = false;
+            this._lbDongle.Visible = true;
             // 
             // groupBox1
             // 
@@ -556,7 +556,7 @@ namespace TorvoTro
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
-            this.ClientSize = new System.Drawing.Size(276, 602);
+            this.ClientSize = new System.Drawing.Size(520, 720);
             this.Controls.Add(this.groupBox3);
             this.Controls.Add(this.groupBox2);
             this.Controls.Add(this._btnAbout);

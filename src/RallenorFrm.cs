@@ -148,10 +148,10 @@ namespace TorvoTro
                 {
                     text = string.Format("Dongle ID: {0} --> {1}", _dongles[i].dongle_id, new string(patient.device_id));
 
-                    if (patient.unique_id[0] == _dongles[i].unique_id[0] &&
-                        patient.unique_id[1] == _dongles[i].unique_id[1] &&
-                        patient.unique_id[2] == _dongles[i].unique_id[2] &&
-                        patient.unique_id[3] == _dongles[i].unique_id[3])
+                    if (_patient.unique_id[0] == _dongles[i].unique_id[0] &&
+                        _patient.unique_id[1] == _dongles[i].unique_id[1] &&
+                        _patient.unique_id[2] == _dongles[i].unique_id[2] &&
+                        _patient.unique_id[3] == _dongles[i].unique_id[3])
                     {
                         connected = true;
                     }

@@ -142,6 +142,7 @@ namespace TorvoTro
             _gEcg = new GraphData(1150, 100, -5000, 0, 500, _lblEcg.ForeColor);
             _gPleth = new GraphData(375, 100, -5000, _lblPleth.ForeColor);
             _gResp = new GraphData(50, 100, -5000, _lblResp.ForeColor);
+            _respWave = new int[50];
 
             _gSpo2 = new GraphData(180, 10, -1, System.Drawing.Color.Gray);
             _gHr = new GraphData(180, 10, -1, System.Drawing.Color.Gray);
@@ -496,6 +497,7 @@ namespace TorvoTro
                     // 1000, value 980 gives 880.
                     int dongle_scroll = _workingDongle.data_sequence_number - (_sbWaveform.Maximum - _sbWaveform.Value);
                     _rallenorAdaptor.ExtractWaveforms(_gEcg._graphData, null, _gPleth._graphData, vsnData);
+                    _rallenorAdaptor.ConvertToMvZero(ref _gEcg._graphData, _workingPatient.ecg_gain_control);
                     vsnData = _patientFileHandling.ReadDongleData(_workingDongle.data_file_handle, dongle_scroll, 5);
                     _rallenorAdaptor.ExtractDongleWaveform(_gResp._graphData, vsnData);
                 }
@@ -582,6 +584,7 @@ namespace TorvoTro
                         // covers the same 5-second span as the patient read.
                         int dongle_scroll = _workingDongle.data_sequence_number - (_sbWaveform.Maximum - _sbWaveform.Value);
                         _rallenorAdaptor.ExtractWaveforms(_gEcg._graphData, null, _gPleth._graphData, vsnData);
+                        _rallenorAdaptor.ConvertToMvZero(ref _gEcg._graphData, _workingPatient.ecg_gain_control);
                         vsnData = _patientFileHandling.ReadDongleData(_workingDongle.data_file_handle, dongle_scroll - 5, 5);
                         _rallenorAdaptor.ExtractDongleWaveform(_gResp._graphData, vsnData);
                     }

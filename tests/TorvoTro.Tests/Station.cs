@@ -108,6 +108,7 @@ namespace TorvoTro.Tests
         {
             Container.DestroyThreads();
             Server.Shutdown();
+            ((DongleServer)Get(Main, "_dongleServer")).Shutdown();
             if (Container._fileUdpClient != null)
             {
                 Container._fileUdpClient.Shutdown();
