@@ -99,9 +99,9 @@ namespace TorvoTro
             double yCoord = rIntervals[0];
             double timeAmt;
             int lastX = 0;
-            // The end index is the share of total time reached so far, scaled to 1024 points; with
-            // totalTime 2000 and a first interval of 500, endX is 255.
-            int endX = (int)((yCoord / totalTime) * 1024) - 1;
+            // The end index (exclusive) is the share of total time reached so far, scaled to 1024
+            // points; with totalTime 2000 and a first interval of 500, endX is 256.
+            int endX = (int)((yCoord / totalTime) * 1024);
             if(endX < 0)
             {
                 endX = 0;
@@ -117,13 +117,13 @@ namespace TorvoTro
                 yCoord += rIntervals[i];
 
                 lastX = endX;
-                endX = (int)((yCoord / totalTime) * 1024) - 1;
-                if (endX > data.Length - 1)
+                endX = (int)((yCoord / totalTime) * 1024);
+                if (endX > data.Length)
                 {
-                    endX = data.Length - 1;
+                    endX = data.Length;
                 }
 
-                // Clamp to [0, data.Length - 1]
+                // Clamp to [0, data.Length]
                 if (endX < 0)
                 {
                     endX = 0;

@@ -157,6 +157,13 @@ namespace TorvoTro
                 inactivePatientThread.IsBackground = true;
                 inactivePatientThread.Start();
             }
+            if (patientProcessThread == null)
+            {
+                patientProcessThread = new Thread(new ThreadStart(PatientProcesses));
+                patientProcessThread.Priority = ThreadPriority.BelowNormal;
+                patientProcessThread.IsBackground = true;
+                patientProcessThread.Start();
+            }
         }
 
         
@@ -591,7 +598,7 @@ namespace TorvoTro
 
         public void PatientProcesses()
         {
-            while (true)
+            while (stopAllThreads == false)
             {
                 // The HRV and risk calculations run every five seconds, in sequence on one thread.
                 Thread.Sleep(5000);
@@ -1190,6 +1197,7 @@ namespace TorvoTro
                     CheckOutdatedConnectionErrors();
                     if (tempPatient != null)
                     {
+                        uniqueIdInsert = new String(tempPatient.unique_id);
                         // Patients with no monitor address, with a TCP session already active, or
                         // not marked permanent are not served by this worker.
                         if (tempPatient.ip_address == String.Empty || tempPatient.IS_TCP_ACTIVE ||
@@ -2125,6 +2133,8 @@ namespace TorvoTro
             byte[] rawData = null;
             bool isPatientCompleted;
             int i = 0;
+            int uploadCount = 0;
+            bool bulkRequest = false;
             double hrcValue = 0;
             // The buffer sizes fix how many waveform samples ExtractWaveforms fills: 230 for SpO2,
             // 10 for pulse and 75 for respiration.
@@ -2136,6 +2146,10 @@ namespace TorvoTro
                 hrcValue = 0;
                 isPatientCompleted = true;
                 tempPatient = patientRecords[i];
+                // first_bad_block moves on to the first record still missing from the file, so
+                // both calculations run up to it.
+                CheckPatientCompleted(tempPatient.unique_id, ref tempPatient.first_bad_block, ref uploadCount,
+                                        ref bulkRequest, tempPatient.first_bad_block);
                 for (int j = tempPatient.peakDetector.last_dsn;
                         j < tempPatient.first_bad_block &&
                         tempPatient.status == Patient.STATUS_ACTIVE && isPatientCompleted == true; j++)
@@ -2159,7 +2173,7 @@ namespace TorvoTro
                             if (tempPatient.peakDetector.IsPeakFull())
                             {
                                 hrvPoint = hrv.ComputeHRV(tempPatient.peakDetector.GetPeaks());
-                                hrcValue = hrc.ComputeHrc(tempPatient.peakDetector.GetPeaks(), false);
+                                hrcValue = hrc.ComputeHrc(tempPatient.peakDetector.GetPeaks(), true);
                                 // Results are published only when the detector is within MAX_LSI
                                 // records of the newest data. Results from catching up on old
                                 // history are not shown.
@@ -2194,16 +2208,17 @@ namespace TorvoTro
             int i = 0;
             double sysProb = 0;
             double sysConf = 0;
-            Queue<double> curSys = new Queue<double>(PatientPeakBin.MAX_PEAK_BIN_SIZE);
-            Queue<double> curDia = new Queue<double>(PatientPeakBin.MAX_PEAK_BIN_SIZE);
-            Queue<double> curMap = new Queue<double>(PatientPeakBin.MAX_PEAK_BIN_SIZE);
-            Queue<double> curHr = new Queue<double>(PatientPeakBin.MAX_PEAK_BIN_SIZE);
-            Queue<double> curSpo2 = new Queue<double>(PatientPeakBin.MAX_PEAK_BIN_SIZE);
-            Queue<double> curRr = new Queue<double>(PatientPeakBin.MAX_PEAK_BIN_SIZE);
-            Queue<double> curSi = new Queue<double>(PatientPeakBin.MAX_PEAK_BIN_SIZE);
-            Queue<double> curPp = new Queue<double>(PatientPeakBin.MAX_PEAK_BIN_SIZE);
             for (i = 0; i < MAX_PATIENTS; i++)
             {
+                // Each patient gets its own window.
+                Queue<double> curSys = new Queue<double>(PatientPeakBin.MAX_PEAK_BIN_SIZE);
+                Queue<double> curDia = new Queue<double>(PatientPeakBin.MAX_PEAK_BIN_SIZE);
+                Queue<double> curMap = new Queue<double>(PatientPeakBin.MAX_PEAK_BIN_SIZE);
+                Queue<double> curHr = new Queue<double>(PatientPeakBin.MAX_PEAK_BIN_SIZE);
+                Queue<double> curSpo2 = new Queue<double>(PatientPeakBin.MAX_PEAK_BIN_SIZE);
+                Queue<double> curRr = new Queue<double>(PatientPeakBin.MAX_PEAK_BIN_SIZE);
+                Queue<double> curSi = new Queue<double>(PatientPeakBin.MAX_PEAK_BIN_SIZE);
+                Queue<double> curPp = new Queue<double>(PatientPeakBin.MAX_PEAK_BIN_SIZE);
                 sysProb = -1;
                 sysConf = -1;
                 tempPatient = patientRecords[i];
