@@ -68,7 +68,7 @@ namespace TorvoTro
                 _isListening = true;
             _socket = _server.AcceptSocket();
 
-            while( _socket.IsBound == true)
+            while( _socket.Connected == true)
             {
                 try
                 {
@@ -90,7 +90,7 @@ namespace TorvoTro
                                     _send_buffer = _patientContainer.fileHandling.ReadPatientData(_tempPatient.data_file_handle, _dsnRequest, 1);
                                     PacketRallenor(ref _send_buffer);
                                 }
-                                if (_patientContainer.fileHandling.CheckForErrors(_send_buffer) != 0)
+                                if (_tempPatient != null && _patientContainer.fileHandling.CheckForErrors(_send_buffer) != 0)
                                 {                                    
                                     _socket.Send(_send_buffer);
                                     Console.Out.WriteLine("Sent IP ({0}) ID {1}{2} DSN # {3}", _socket.LocalEndPoint.ToString(), _tempPatient.device_id[0], _tempPatient.device_id[1],_dsnRequest);
@@ -128,7 +128,7 @@ namespace TorvoTro
                 _isListening = true;
                 _socket = _server.AcceptSocket();
 
-                while (_socket.IsBound == true)
+                while (_socket.Connected == true)
                 {
                     try
                     {

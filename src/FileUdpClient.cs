@@ -31,10 +31,11 @@ namespace TorvoTro
         public FileUdpClient()
         {
             udpClient = new UdpClient();
+            udpClient.EnableBroadcast = true;
             send_buffer = new Byte[512];
-            // Connecting to the broadcast address fixes the default destination, so Send needs no
-            // endpoint.
-            ipAddress = IPAddress.Broadcast;
+            // Connecting to the broadcast address of the settings fixes the default destination,
+            // so Send needs no endpoint.
+            ipAddress = IPAddress.Parse(MivarelConfig.GET_INSTANCE()._broadcastAddress);
             // A failed connect is only logged; the client stays non-null and later sends are
             // caught in BroadcastPacket.
             try

@@ -105,6 +105,15 @@ namespace TorvoTro
                 _autoConnectThread.Start();
             }
 
+            // The Server edition serves its stored records to other stations on TCP 2010.
+            if (_info._edition == 0 && _tcpServerThread == null)
+            {
+                _fileServer = new FileServer(_patientContainer);
+                _tcpServerThread = new Thread(new ThreadStart(_fileServer.StartListening));
+                _tcpServerThread.IsBackground = true;
+                _tcpServerThread.Start();
+            }
+
             // This replaces the 10 ms interval set in InitializeComponent. Severity is recomputed
             // once per second.
             timer1.Interval = 1000;
@@ -1503,6 +1512,7 @@ namespace TorvoTro
         private bool _canOpenDialog;
 
         private static Thread _tcpServerThread;
+        private static FileServer _fileServer;
         private static Thread _autoConnectThread;
 
 

@@ -33,6 +33,10 @@ namespace TorvoTro
         public short _edition;
         public int _iconStyle;
         public int _metricType;
+        /// <summary>
+        /// Where the Server relays live records and the Client sends its hub broadcast (UDP 2009).
+        /// </summary>
+        public string _broadcastAddress;
         private string _path;
         private static MivarelConfig instance = null;
         private static Object objLock = new Object();
@@ -42,6 +46,7 @@ namespace TorvoTro
             this._edition = HIGH;
             this._iconStyle = 1;
             this._metricType = (int)METRIC_TYPE.FAHRENHEIT;
+            this._broadcastAddress = System.Net.IPAddress.Broadcast.ToString();
             this._path = "bin//mivarel_config.dat";
         }
 
@@ -86,6 +91,9 @@ namespace TorvoTro
                                     break;
                                 case "metricType":
                                     this._metricType = int.Parse(parcel[1].Trim());
+                                    break;
+                                case "broadcast":
+                                    this._broadcastAddress = parcel[1].Trim();
                                     break;
                             }
                         }

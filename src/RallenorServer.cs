@@ -101,6 +101,8 @@ namespace TorvoTro
 
             if (port == FILE_UDP_PORT)
                 isFileServer = true;
+            else if (_info._edition == MivarelConfig.HIGH)
+                _fileUdpClient = new FileUdpClient();   // the Server relays the live records
             
             receiveSocket = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp);
 
@@ -121,6 +123,7 @@ namespace TorvoTro
             IPAddress sendAddress;
 
             Socket packetSocket = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp);
+            packetSocket.EnableBroadcast = true;
             if (!IPAddress.TryParse(ip_address, out sendAddress))
                 return;
 
@@ -253,7 +256,10 @@ namespace TorvoTro
 
                     if (_ipAddress.IndexOf(':') > 0)
                     {
-                        _patientContainer.LoadPatientData(ref recBuffer, _ipAddress.Substring(0, _ipAddress.IndexOf(':')), false, false,false);
+                        // The record alone is passed, as a historical one: it may be a relayed live
+                        // record or the answer to a data request.
+                        Array.Copy(recBuffer, processArray, PACKET_SIZE);
+                        _patientContainer.LoadPatientData(ref processArray, _ipAddress.Substring(0, _ipAddress.IndexOf(':')), false, false, true);
                         Console.WriteLine(string.Format("File RCV: {0}",(recBuffer[15] << 16 | recBuffer[16] << 8 | recBuffer[17])));
                     }
                 }
@@ -296,7 +302,7 @@ namespace TorvoTro
             buffer[14] = 0xff; buffer[15] = 0xfe; buffer[16] = 0xfd; buffer[17] = 0xfc;
             buffer[18] = 0xfb; buffer[19] = 0xfa;
 
-            SendPacket(buffer, IPAddress.Broadcast.ToString());
+            SendPacket(buffer, _info._broadcastAddress);
         }
 
         private bool CheckBroadcastMessage(byte[] rawData)
@@ -385,6 +391,8 @@ namespace TorvoTro
                             if (PatientFileHandling.CheckForErrorsStatic(_rallenorPacket) == 1)
                             {
                                 _patientContainer.LoadPatientData(ref _rallenorPacket, ipAddress, false, true, false);
+                                if (_fileUdpClient != null)
+                                    _fileUdpClient.BroadcastPacket(_rallenorPacket);
 
                                 if (ipAddress == string.Empty)
                                     Console.Out.Write("No IP ->");
@@ -436,5 +444,6 @@ namespace TorvoTro
         }
 
         private MivarelConfig _info;
+        private FileUdpClient _fileUdpClient;
     }
 }

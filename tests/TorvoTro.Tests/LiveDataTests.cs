@@ -122,6 +122,7 @@ namespace TorvoTro.Tests
             finally
             {
                 station.Container._fileUdpClient.Shutdown();
+                Station.StopFileServer();
                 Station.ResetStatics();
             }
         }

@@ -33,7 +33,7 @@ namespace TorvoTro.Tests
         public static void WriteSettings(int edition, string extra = "")
         {
             UseOutputFolder();
-            File.WriteAllText("bin/mivarel_config.dat", "edition\t" + edition + "\niconStyle\t1\nmetricType\t0\n" + extra);
+            File.WriteAllText("bin/mivarel_config.dat", "edition\t" + edition + "\niconStyle\t1\nmetricType\t0\nbroadcast\t127.0.0.1\n" + extra);
             MivarelConfig.GET_INSTANCE().ReadConfigData();
         }
 
@@ -114,7 +114,22 @@ namespace TorvoTro.Tests
                 Container._fileUdpClient.Shutdown();
             }
             Form.Dispose();
+            StopFileServer();
             ResetStatics();
+        }
+
+        /// <summary>As the close does: abort the TCP 2010 thread; then free the port for the next station.</summary>
+        public static void StopFileServer()
+        {
+            Thread thread = (Thread)typeof(MainForm).GetField("_tcpServerThread", ANY).GetValue(null);
+            if (thread != null)
+            {
+                thread.Abort();
+                thread.Join();
+                ((FileServer)typeof(MainForm).GetField("_fileServer", ANY).GetValue(null)).Shutdown();
+                typeof(FileServer).GetField("_isListening", ANY).SetValue(null, false);
+                typeof(MainForm).GetField("_tcpServerThread", ANY).SetValue(null, null);
+            }
         }
 
         /// <summary>The worker threads are static: clear them so the next container starts its own.</summary>
