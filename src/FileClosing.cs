@@ -93,7 +93,7 @@ namespace TorvoTro
             {
                 // A new folder name joins the monitoring start time and the unique id. That keeps
                 // the trailing-id search above able to find it next time.
-                _directory = String.Format(Program.DIRECTORY_DRIVE + "\\MIVAREL DATA\\{0:mm-dd-yyyy-hh-mm-ss}_{1}", patient.monitoring_period_start, new String(patient.unique_id));
+                _directory = String.Format(Program.DIRECTORY_DRIVE + "\\MIVAREL DATA\\{0:MM-dd-yyyy-hh-mm-ss}_{1}", patient.monitoring_period_start, new String(patient.unique_id));
             }
              else{
                  _directory = String.Format("{0}", foldersNames[0]);
@@ -183,9 +183,9 @@ namespace TorvoTro
             string serializedData;
             try
             {
-                patientNum = File.Open(_directory + _fileNum, FileMode.OpenOrCreate);
+                patientNum = File.Open(_directory + _fileNum, FileMode.Create);
                 serializedData = String.Format("{0}\t{1}\t{2}\t{3}\t{4}\t{5}\t{6}\t{7}\t{8}\t{9}\t{10}\t{11}\t{12}\t{13}\t{14}\t{15}\t{16}\t{17}\t{18}\t{19}\t{20}\t{21}\t{22}\n"
-                    , "TIME","SPO2","HR","SBP","DBP","MAP","PP","ETCO2","TEMP","RR","SI","HRV LF","HRV LF","HRC","RTS","FTS","GCS","M","V","E","LSI_PROB","       CONF_INT","RADIAL");
+                    , "TIME","SPO2","HR","SBP","DBP","MAP","PP","ETCO2","TEMP","RR","SI","HRV HF","HRV LF","HRC","RTS","FTS","GCS","M","V","E","LSI_PROB","       CONF_INT","RADIAL");
                 patientNum.Write(Encoding.ASCII.GetBytes(serializedData), 0, Encoding.ASCII.GetByteCount(serializedData));
             }
             catch { }
@@ -249,7 +249,7 @@ namespace TorvoTro
             string serializedData;
             try
             {
-                dongleNum = File.Open(_directory + _fileNumDongle, FileMode.OpenOrCreate);
+                dongleNum = File.Open(_directory + _fileNumDongle, FileMode.Create);
                 serializedData = String.Format("{0}\t{1}\t{2}\n", "TIME", "ETCO2", "RESPERATION");
                 dongleNum.Write(Encoding.ASCII.GetBytes(serializedData), 0, Encoding.ASCII.GetByteCount(serializedData));
 
@@ -312,9 +312,9 @@ namespace TorvoTro
             string serializedData;
             try
             {
-                waveEcg = File.Open(_directory + _fileEcg, FileMode.OpenOrCreate);
-                wavePleth = File.Open(_directory + _filePleth, FileMode.OpenOrCreate);
-                waveResp = File.Open(_directory + _fileResp, FileMode.OpenOrCreate);
+                waveEcg = File.Open(_directory + _fileEcg, FileMode.Create);
+                wavePleth = File.Open(_directory + _filePleth, FileMode.Create);
+                waveResp = File.Open(_directory + _fileResp, FileMode.Create);
                 // The sample rate header is the per-record sample count: 230 for ECG, 75 for pleth
                 // and 10 for respiration. This matches one record per second.
                 serializedData = String.Format("SAMPLE RATE = {2}\n{0}\t{1}\n","SAMPLE", "WAVEFORM",patientEcgWave.Length);
@@ -452,7 +452,7 @@ namespace TorvoTro
             string serializedData;
             try
             {
-                waveResp = File.Open(_directory + _fileRespDongle, FileMode.OpenOrCreate);
+                waveResp = File.Open(_directory + _fileRespDongle, FileMode.Create);
                 serializedData = String.Format("SAMPLE RATE = {2}\n{0}\t{1}\n", "SAMPLE", "WAVEFORM", patientRespWave.Length);           
                 waveResp.Write(Encoding.ASCII.GetBytes(serializedData), 0, Encoding.ASCII.GetByteCount(serializedData));
             }
@@ -523,11 +523,11 @@ namespace TorvoTro
             string serializedData;
             try
             {
-                patientNum = File.Open(_directory + _fileNum, FileMode.OpenOrCreate);
+                patientNum = File.Open(_directory + _fileNum, FileMode.Create);
                 // This header has an extra DATE column after TIME. The row format below must keep
                 // the same 24 columns.
                 serializedData = String.Format("{0}\t{1}\t{2}\t{3}\t{4}\t{5}\t{6}\t{7}\t{8}\t{9}\t{10}\t{11}\t{12}\t{13}\t{14}\t{15}\t{16}\t{17}\t{18}\t{19}\t{20}\t{21}\t{22}\t{23}\n"
-                    , "TIME", "DATE", "SPO2", "HR", "SBP", "DBP", "MAP", "PP", "ETCO2", "TEMP", "RR", "SI", "HRV LF", "HRV LF", "HRC", "RTS", "FTS", "GCS", "M", "V", "E", "LSI_PROB", "       CONF_INT", "RADIAL");
+                    , "TIME", "DATE", "SPO2", "HR", "SBP", "DBP", "MAP", "PP", "ETCO2", "TEMP", "RR", "SI", "HRV HF", "HRV LF", "HRC", "RTS", "FTS", "GCS", "M", "V", "E", "LSI_PROB", "       CONF_INT", "RADIAL");
                 patientNum.Write(Encoding.ASCII.GetBytes(serializedData), 0, Encoding.ASCII.GetByteCount(serializedData));
 
             }
@@ -588,7 +588,7 @@ namespace TorvoTro
             int offst = patient.data_sequence_number - dongle.data_sequence_number;
             try
             {
-                dongleNum = File.Open(_directory + _fileNumDongle, FileMode.OpenOrCreate);
+                dongleNum = File.Open(_directory + _fileNumDongle, FileMode.Create);
                 serializedData = String.Format("{0}\t{1}\t{2}\t{3}\n", "TIME", "DATE", "ETCO2", "RESPERATION");
 
                 dongleNum.Write(Encoding.ASCII.GetBytes(serializedData), 0, Encoding.ASCII.GetByteCount(serializedData));
@@ -652,9 +652,9 @@ namespace TorvoTro
             */
             try
             {
-                waveEcg = File.Open(_directory + _fileEcg, FileMode.OpenOrCreate);
-                wavePleth = File.Open(_directory + _filePleth, FileMode.OpenOrCreate);
-                waveResp = File.Open(_directory + _fileResp, FileMode.OpenOrCreate);
+                waveEcg = File.Open(_directory + _fileEcg, FileMode.Create);
+                wavePleth = File.Open(_directory + _filePleth, FileMode.Create);
+                waveResp = File.Open(_directory + _fileResp, FileMode.Create);
                 // The three files share the same two-column header. No sample rate line is
                 // written, because the timestamps carry the spacing.
                 serializedData = String.Format("{0}\t{1}\n", "TIME", "WAVEFORM");
@@ -793,7 +793,7 @@ namespace TorvoTro
             string serializedData;
             try
             {
-                waveResp = File.Open(_directory + _fileRespDongle, FileMode.OpenOrCreate);
+                waveResp = File.Open(_directory + _fileRespDongle, FileMode.Create);
                 serializedData = String.Format("{0}\t{1}\n", "TIME", "WAVEFORM");
                 waveResp.Write(Encoding.ASCII.GetBytes(serializedData), 0, Encoding.ASCII.GetByteCount(serializedData));
                 

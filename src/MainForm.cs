@@ -1124,6 +1124,13 @@ namespace TorvoTro
            
 
             progress.UpdateStatus(70, "Saving Data");
+            // The active patients' files are written, sharing the remaining 30 %.
+            Patient[] closingPatients = _patientContainer.GetAllActivePatient();
+            FileClosing fileClosing = new FileClosing(this);
+            for (int i = 0; i < closingPatients.Length; i++)
+            {
+                fileClosing.WriteFiles(closingPatients[i], progress, 30 / closingPatients.Length);
+            }
 
             progress.Dispose();
             ((BackgroundWorker)sender).CancelAsync();

@@ -56,11 +56,38 @@ namespace TorvoTro
             _gEcg.SetScaleMin(true);
             _gResp.SetScaleMin(true);
             _gPleth.SetScaleMin(true);
+            // The strips are drawn in black on the white page.
+            _gEcg.SetAutoClearBg(false);
+            _gResp.SetAutoClearBg(false);
+            _gPleth.SetAutoClearBg(false);
         }
 
         protected override void OnPrintPage(System.Drawing.Printing.PrintPageEventArgs e)
         {
             base.OnPrintPage(e);
+            // Once the table is done, or when it was not chosen, the chart has its own page.
+            if (_lastFind < 0)
+            {
+                if (_waveform)
+                {
+                    using (Bitmap chart = new Bitmap(_rResp.Right, _rResp.Bottom))
+                    {
+                        using (Graphics g = Graphics.FromImage(chart))
+                        {
+                            g.Clear(Color.White);
+                            g.DrawString("ECG", SystemFonts.DefaultFont, Brushes.Black, _rEcg.Location);
+                            g.DrawString("Pleth", SystemFonts.DefaultFont, Brushes.Black, _rPleth.Location);
+                            g.DrawString("Resp", SystemFonts.DefaultFont, Brushes.Black, _rResp.Location);
+                        }
+                        _gEcg.Draw(chart);
+                        _gPleth.Draw(chart);
+                        _gResp.Draw(chart);
+                        e.Graphics.DrawImage(chart, e.MarginBounds);
+                    }
+                }
+                e.HasMorePages = false;
+                return;
+            }
             bool fullstrfound = false;
             Font printFont = new Font("Courier New", 12);
             int length = DefaultPageSettings.PaperSize.Width - (int)((float)DefaultPageSettings.Margins.Top * 1.2f);
@@ -80,6 +107,10 @@ namespace TorvoTro
                 }
 
                 _prevFind = _lastFind + 1;
+            }
+            if (_lastFind < 0 && _waveform)
+            {
+                e.HasMorePages = true;
             }
 
             e.Graphics.RotateTransform(90);
@@ -122,14 +153,43 @@ namespace TorvoTro
                         hour, minute, second, temppatient.HR_PD, temppatient.SPO2_PD, temppatient.SYS_PD, temppatient.DIA_PD, temppatient.MAP_PD, temppatient.RR_PD, temppatient.TEMP_PD, temppatient.GCS_PD, temppatient.GCS_E_PD, temppatient.GCS_V_PD, temppatient.GCS_M_PD);
                 }
             }
-                _lastFind = 0;
+                _lastFind = _vitals ? 0 : -1;
                 _prevFind = 0;
                 _lineCount = 0;
                 _printOutput = output_fprint.ToString();
+            if (_waveform)
+            {
+                // The strips cover the chosen interval, up to the newest record.
+                int start = Math.Max(_patient.data_sequence_number - _interval, 0);
+                CreateWaveform(start, _patient.data_sequence_number - start, DefaultPageSettings.Bounds.Size);
+            }
         }
 
+        /// <summary>
+        /// Fills the ECG, pleth and resp strips from length records starting at startDsn, read 20
+        /// at a time, and lays them out one above the other in size.
+        /// </summary>
         public void CreateWaveform(int startDsn, int length, Size size)
         {
+            int[] ecg = new int[230 * 20];
+            int[] resp = new int[10 * 20];
+            int[] pleth = new int[75 * 20];
+            _gEcg.SetDataSize(Math.Max(length, 1) * 230);
+            _gResp.SetDataSize(Math.Max(length, 1) * 10);
+            _gPleth.SetDataSize(Math.Max(length, 1) * 75);
+            for (int dsn = startDsn; dsn < startDsn + length; dsn += 20)
+            {
+                int count = Math.Min(20, startDsn + length - dsn);
+                _rallenorAdaptor.ExtractWaveforms(ecg, resp, pleth, _fileHandling.ReadPatientData(_patient.data_file_handle, dsn, count));
+                Array.Copy(ecg, 0, _gEcg._graphData, (dsn - startDsn) * 230, count * 230);
+                Array.Copy(resp, 0, _gResp._graphData, (dsn - startDsn) * 10, count * 10);
+                Array.Copy(pleth, 0, _gPleth._graphData, (dsn - startDsn) * 75, count * 75);
+            }
+            int strip = size.Height / 3;
+            _rEcg = new Rectangle(0, 0, size.Width, strip - 20);
+            _rPleth = new Rectangle(0, strip, size.Width, strip - 20);
+            _rResp = new Rectangle(0, 2 * strip, size.Width, strip - 20);
+            UpdateWaveforms(false);
         }
 
         public void UpdateWaveforms(bool updateLag)
