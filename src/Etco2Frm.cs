@@ -148,7 +148,7 @@ namespace TorvoTro
             this.Controls.Add(this._lblEnterEtco2);
             this.Controls.Add(this._lblEtco2Entry);
             this.Name = "Etco2Frm";
-            this.Text = "Respiratory Rate";
+            this.Text = "EtCO2";
             ((System.ComponentModel.ISupportInitialize)(this._numEtco2)).EndInit();
             this.ResumeLayout(false);
             this.PerformLayout();

@@ -50,6 +50,8 @@ namespace TorvoTro
             _numEyes.Value = 1;
             _numVerbal.Value = 1;
             _numMotor.Value = 1;
+            // Then the patient's current scores are loaded; a missing one stays at the minimum.
+            Initialize();
             _numEyes.ValueChanged += _numEyes_ValueChanged;
             _numVerbal.ValueChanged += _numVerbal_ValueChanged;
             _numMotor.ValueChanged += _numMotor_ValueChanged;

@@ -247,6 +247,11 @@ namespace TorvoTro
                             ((VitalPanelLimited)_currentPanel).SetPatient(active[0], _patientContainer.GetDongleByPatientUniqueId(active[0].unique_id));
                         }
                     }
+                    else if (_currentPanel != null && _currentPanel is PatientListPanel)
+                    {
+                        // The list shows every active patient.
+                        activePatientFlag = _patientContainer.GetAllActivePatient().Length;
+                    }
                     // With no non-null patient shown, every command button is disabled.
                     if (activePatientFlag == 0)
                     {
@@ -409,17 +414,17 @@ namespace TorvoTro
                         _activePatients[j].max_alarm_severity = Math.Max(_activePatients[j].max_alarm_severity, criticality);
                     }
 
-                    if (alarmCriticality >= 1 && criticality <= 3)
+                    if (alarmCriticality >= 1 && alarmCriticality <= 3)
                     {
                         _activePatients[j].max_alarm_severity = Math.Max(_activePatients[j].max_alarm_severity, alarmCriticality);
                     }
 
-                    if (tempAlarmCriticality >= 1 && criticality <= 3)
+                    if (tempAlarmCriticality >= 1 && tempAlarmCriticality <= 3)
                     {
                         _activePatients[j].max_alarm_severity = Math.Max(_activePatients[j].max_alarm_severity, tempAlarmCriticality);
                     }
 
-                    if (otherCriticality >= 1 && criticality <= 3)
+                    if (otherCriticality >= 1 && otherCriticality <= 3)
                     {
                         _activePatients[j].max_alarm_severity = Math.Max(_activePatients[j].max_alarm_severity, otherCriticality);
                     }
@@ -518,17 +523,17 @@ namespace TorvoTro
                         _activePatients[h].max_alarm_severity = Math.Max(_activePatients[h].max_alarm_severity, criticality);
                     }
 
-                    if (alarmCriticality >= 1 && criticality <= 3)
+                    if (alarmCriticality >= 1 && alarmCriticality <= 3)
                     {
                         _activePatients[h].max_alarm_severity = Math.Max(_activePatients[h].max_alarm_severity, alarmCriticality);
                     }
 
-                    if (tempAlarmCriticality >= 1 && criticality <= 3)
+                    if (tempAlarmCriticality >= 1 && tempAlarmCriticality <= 3)
                     {
                         _activePatients[h].max_alarm_severity = Math.Max(_activePatients[h].max_alarm_severity, tempAlarmCriticality);
                     }
 
-                    if (otherCriticality >= 1 && criticality <= 3)
+                    if (otherCriticality >= 1 && otherCriticality <= 3)
                     {
                         _activePatients[h].max_alarm_severity = Math.Max(_activePatients[h].max_alarm_severity, otherCriticality);
                     }
@@ -862,8 +867,7 @@ namespace TorvoTro
             else if (_tsbEtco2.Equals(sender))
             {
 
-                // EtCO2 is gated on _canOpenDialog instead of on the state of _currentDialog.
-                if (_canOpenDialog)
+                if (_currentDialog == null || _currentDialog.IsDisposed)
                 {
                     _canOpenDialog = false;
                     _currentDialog = new Etco2Frm(this);

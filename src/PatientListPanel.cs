@@ -187,6 +187,10 @@ namespace TorvoTro {
         /// order. Sort() re-runs Compare using _col and _sortOrder.
         /// </summary>
         private void SortColumn(Object sender, ColumnClickEventArgs e) {
+            // The blank trailing header has no cells to sort by.
+            if (e.Column >= _strData.Length) {
+                return;
+            }
             if (_col == e.Column) {
                 if (_sortOrder == REVERSE) {
                     _sortOrder = NORMAL;
@@ -275,8 +279,8 @@ namespace TorvoTro {
         /// text. For example, "100" sorts before "95".
         /// </summary>
         public int Compare(object x, object y) {
-            // _col is the clicked column index. Clicking the extra blank header added in
-            // InitializeComponents gives an index past the fifteen subitems.
+            // _col is the clicked column index, one of the fifteen subitems; SortColumn ignores the
+            // extra blank header added in InitializeComponents.
             int result = string.Compare(((ListViewItem)x).SubItems[_col].Text, ((ListViewItem)y).SubItems[_col].Text);
             if (_sortOrder == REVERSE) {
                 result *= -1;

@@ -140,7 +140,7 @@ namespace TorvoTro
                     this._lblSaturation.Text = "";
                 }
 
-                if (_workingPatient.isPeeking)
+                if (_workingPatient.IS_PATIENT_PEEKING)
                 {
                     bool flashState = false;
                     // Toggles once per second, so the peek indicator flashes while the patient is

@@ -862,6 +862,11 @@ namespace TorvoTro
             Controls.Add(_pbEtco2Alarm);
             Controls.Add(_pbRrAlarm);
             Controls.Add(_pbGcsAlarm);
+            Controls.Add(_pbSpo2Alarm);
+            Controls.Add(_pbHrAlarm);
+            Controls.Add(_pbSysAlarm);
+            Controls.Add(_pbDiaAlarm);
+            Controls.Add(_pbMapAlarm);
             Controls.Add(_pbLsiArrow);
             Controls.Add(_pbTempArrow);
             Controls.Add(_pbSiArrow);

@@ -76,5 +76,72 @@ namespace TorvoTro.Tests
                 }
             }
         }
+    
+        [Fact]
+        public void The_strip_severity_is_red_for_a_red_SpO2_while_HR_is_in_range()
+        {
+            using (Station station = Station.Start(MivarelConfig.HIGH))
+            using (BedsideMonitor monitor = new BedsideMonitor("SV01") { Spo2 = 80 })
+            {
+                monitor.Start(new IPEndPoint(IPAddress.Loopback, 2001), 0);
+                Patient patient = station.WaitForPatient("SV01");
+                Station.Pump(2500);
+                Assert.Equal(75, patient.hr);
+                Assert.Equal(3, patient.max_alarm_severity);
+            }
+        }
+
+        [Fact]
+        public void The_list_sorts_by_each_column_both_ways_and_ignores_the_blank_header()
+        {
+            using (Station station = Station.Start(MivarelConfig.LIMITED_HIGH))
+            {
+                BedsideMonitor[] monitors = Monitors(3);
+                try
+                {
+                    Assert.True(Station.WaitFor(() => station.Container.GetAllActivePatient().Length == 3, 5000));
+                    Station.Pump(1500);
+                    PatientListPanel list = station.Form.Controls.OfType<PatientListPanel>().Single();
+                    ListView view = (ListView)Station.Get(list, "_lvData");
+                    Assert.Equal(3, view.Items.Count);
+                    MethodInfo sort = typeof(PatientListPanel).GetMethod("SortColumn", BindingFlags.NonPublic | BindingFlags.Instance);
+                    for (int column = 0; column <= 15; column++)
+                    {
+                        foreach (int direction in new[] { 1, -1 })
+                        {
+                            sort.Invoke(list, new object[] { view, new ColumnClickEventArgs(column) });
+                            string[] cells = view.Items.Cast<ListViewItem>().Select(i => i.SubItems[Math.Min(column, 14)].Text).ToArray();
+                            if (column < 15)
+                            {
+                                Assert.True(cells.Zip(cells.Skip(1), (a, b) => direction * string.Compare(a, b) <= 0).All(ordered => ordered));
+                            }
+                        }
+                    }
+                }
+                finally
+                {
+                    foreach (BedsideMonitor monitor in monitors) monitor.Dispose();
+                }
+            }
+        }
+
+        [Fact]
+        public void In_the_list_view_the_toolbar_enables_settings_locate_and_BP_when_patients_are_listed()
+        {
+            using (Station station = Station.Start(MivarelConfig.LIMITED_HIGH))
+            using (BedsideMonitor monitor = Station.Monitor("TB01"))
+            {
+                station.WaitForPatient("TB01");
+                Station.Pump(2500);
+                foreach (string enabled in new[] { "_tsbSettings", "_tsbLocate", "_tsbTake", "_tsbStop" })
+                {
+                    Assert.True(((ToolStripItem)Station.Get(station.Form, enabled)).Enabled, enabled);
+                }
+                foreach (string disabled in new[] { "_tsbConfig", "_tsbGcs", "_tsbTemp" })
+                {
+                    Assert.False(((ToolStripItem)Station.Get(station.Form, disabled)).Enabled, disabled);
+                }
+            }
+        }
     }
 }
