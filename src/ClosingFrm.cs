@@ -63,12 +63,14 @@ namespace TorvoTro
 		{
 			_pbProgress.Value = Math.Min(percent, _pbProgress.Maximum);
 			_lblStatus.Text = text;
-			Update();
+			// The form lives on the closing thread, which has no message loop: paint now.
+			Application.DoEvents();
 		}
 
 		public void UpdateStatus(int percent)
 		{
 			_pbProgress.Value = Math.Min(_pbProgress.Value + percent, _pbProgress.Maximum);
+			Application.DoEvents();
 		}
 	}
 }

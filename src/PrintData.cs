@@ -65,6 +65,13 @@ namespace TorvoTro
         protected override void OnPrintPage(System.Drawing.Printing.PrintPageEventArgs e)
         {
             base.OnPrintPage(e);
+            // Under Mono (libgdiplus) one Graphics serves every page, and it draws in points, not
+            // in hundredths of an inch.
+            if (Type.GetType("Mono.Runtime") != null)
+            {
+                e.Graphics.ResetTransform();
+                e.Graphics.ScaleTransform(0.72f, 0.72f);
+            }
             // Once the table is done, or when it was not chosen, the chart has its own page.
             if (_lastFind < 0)
             {

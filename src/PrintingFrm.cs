@@ -94,7 +94,7 @@ namespace TorvoTro
 			this._cbxPrintEcgChart.TabIndex = 1;
 			this._cbxPrintEcgChart.Text = "Print ECG Chart";
 			this._cbxPrintEcgChart.UseVisualStyleBackColor = true;
-			this._cbxPrintEcgChart.Visible = false;
+			this._cbxPrintEcgChart.Visible = true;
 			//
 			// _cbxPrintVitals
 			//
