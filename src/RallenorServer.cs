@@ -101,8 +101,9 @@ namespace TorvoTro
 
             if (port == FILE_UDP_PORT)
                 isFileServer = true;
+            // The Server edition relays the live records it accepts to the other stations.
             else if (_info._edition == MivarelConfig.HIGH)
-                _fileUdpClient = new FileUdpClient();   // the Server relays the live records
+                _fileUdpClient = new FileUdpClient();
             
             receiveSocket = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp);
 

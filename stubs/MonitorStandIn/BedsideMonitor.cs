@@ -8,11 +8,10 @@ using System.Collections.Generic;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
-using System.Threading;
 
 namespace MonitorStandIn
 {
-    public class BedsideMonitor : IDisposable
+    public class BedsideMonitor : StandInDevice
     {
         public const int RECORD_SIZE = 512;
         public const int SAMPLES = 230;
@@ -20,7 +19,6 @@ namespace MonitorStandIn
         public string UniqueId;
         public string DeviceId = "01";
         public string MedicalId = "????????";
-        public IPAddress Local = IPAddress.Loopback;
         public int Hr = 75, Spo2 = 97, Sys = 120, Dia = 80, Rr = 16, Etco2 = 35;
         public double Temp = 98.6;
         public int GcsE = 4, GcsV = 5, GcsM = 6, Radial = 3;
@@ -32,41 +30,22 @@ namespace MonitorStandIn
         public bool TakingReading;
         public List<byte[]> Commands = new List<byte[]>();
 
-        private List<byte[]> _records = new List<byte[]>();
         private Queue<byte> _acks = new Queue<byte>();
         private int _indicator, _lsi = 255;
         private long _nextBeat = 100, _sample;
         private int _beat;
-        private object _lock = new object();
-        private volatile bool _stop;
-        private UdpClient _sender, _commands;
-        private TcpListener _history;
-        private Thread _sendThread, _commandThread, _historyThread;
 
         public BedsideMonitor(string uniqueId)
         {
             UniqueId = uniqueId;
         }
 
-        /// <summary>The stored record of a sequence number; records are made in order up to it.</summary>
-        public byte[] Record(int dsn)
+        protected override string Name
         {
-            lock (_lock)
-            {
-                while (_records.Count <= dsn)
-                {
-                    _records.Add(MakeRecord(_records.Count));
-                }
-                return _records[dsn];
-            }
+            get { return UniqueId; }
         }
 
-        public int Count
-        {
-            get { lock (_lock) { return _records.Count; } }
-        }
-
-        private byte[] MakeRecord(int dsn)
+        protected override byte[] MakeRecord(int dsn)
         {
             byte[] r = new byte[RECORD_SIZE];
             Encoding.ASCII.GetBytes(DeviceId.PadRight(2).Substring(0, 2), 0, 2, r, 1);
@@ -123,21 +102,11 @@ namespace MonitorStandIn
             return r;
         }
 
-        public static byte Checksum(byte[] data, int length)
-        {
-            int sum = 0;
-            for (int i = 0; i < length; i++)
-            {
-                sum += data[i];
-            }
-            return (byte)sum;
-        }
-
         /// <summary>
         /// Applies a station command (20 bytes: FF, code, payload, checksum in byte 18); its code is
         /// acknowledged in the next record.
         /// </summary>
-        public bool Apply(byte[] c)
+        public override bool Apply(byte[] c)
         {
             if (c.Length != 20 || c[0] != 0xFF || Checksum(c, 18) != c[18])
             {
@@ -172,118 +141,23 @@ namespace MonitorStandIn
             return true;
         }
 
-        /// <summary>
-        /// Starts sending one record a second from firstDsn on; the records before it are kept for
-        /// history requests.
-        /// </summary>
         public void Start(IPEndPoint station, int firstDsn)
         {
-            Record(Math.Max(firstDsn - 1, 0));
-            _sender = new UdpClient(new IPEndPoint(Local, 0));
-            _commands = new UdpClient(new IPEndPoint(Local, 2004));
-            _history = new TcpListener(Local, 2006);
-            _history.Start();
-            _sendThread = new Thread(() =>
-            {
-                for (int dsn = firstDsn; !_stop; dsn++)
-                {
-                    byte[] record = Record(dsn);
-                    _sender.Send(record, record.Length, station);
-                    Thread.Sleep(1000);
-                }
-            });
-            _commandThread = new Thread(ReceiveCommands);
-            _historyThread = new Thread(ServeHistory);
-            foreach (Thread t in new[] { _sendThread, _commandThread, _historyThread })
-            {
-                t.IsBackground = true;
-                t.Start();
-            }
-        }
-
-        private void ReceiveCommands()
-        {
-            IPEndPoint from = new IPEndPoint(IPAddress.Any, 0);
-            while (!_stop)
-            {
-                try
-                {
-                    byte[] c = _commands.Receive(ref from);
-                    bool ok = Apply(c);
-                    Console.WriteLine("{0} command {1} {2}: {3}", UniqueId, c.Length > 1 ? c[1] : 0, ok ? "applied" : "refused", BitConverter.ToString(c));
-                }
-                catch (Exception)
-                {
-                }
-            }
+            Start(station, firstDsn, 2004, 2006);
         }
 
         /// <summary>
-        /// Answers each 8-byte request (FF 00 dsn(3) sum FE 01|02) with the record, or the ten
-        /// records from it; the connection stays open.
+        /// A request FF 00 dsn(3) sum FE 01|02 gets the record, or the ten records from it.
         /// </summary>
-        private void ServeHistory()
+        protected override void Answer(NetworkStream stream, byte[] q)
         {
-            while (!_stop)
+            int dsn = q[2] << 16 | q[3] << 8 | q[4];
+            int count = q[7] == 2 ? 10 : 1;
+            Console.WriteLine("{0} history request {1} x{2}", UniqueId, dsn, count);
+            for (int i = dsn; i < dsn + count && i < Count && q[0] == 0xFF; i++)
             {
-                TcpClient client;
-                try
-                {
-                    client = _history.AcceptTcpClient();
-                }
-                catch (Exception)
-                {
-                    return;
-                }
-                new Thread(() =>
-                {
-                    try
-                    {
-                        using (NetworkStream stream = client.GetStream())
-                        {
-                            byte[] q = new byte[8];
-                            while (!_stop && Read(stream, q))
-                            {
-                                if (q[0] != 0xFF || Checksum(q, 5) != q[5] || q[6] != 0xFE)
-                                {
-                                    continue;
-                                }
-                                int dsn = q[2] << 16 | q[3] << 8 | q[4];
-                                int count = q[7] == 2 ? 10 : 1;
-                                Console.WriteLine("{0} history request {1} x{2}", UniqueId, dsn, count);
-                                for (int i = dsn; i < dsn + count && i < Count; i++)
-                                {
-                                    stream.Write(Record(i), 0, RECORD_SIZE);
-                                }
-                            }
-                        }
-                    }
-                    catch (Exception)
-                    {
-                    }
-                    client.Close();
-                }) { IsBackground = true }.Start();
+                stream.Write(Record(i), 0, RECORD_SIZE);
             }
-        }
-
-        public static bool Read(NetworkStream stream, byte[] buffer)
-        {
-            for (int got = 0, n; got < buffer.Length; got += n)
-            {
-                if ((n = stream.Read(buffer, got, buffer.Length - got)) <= 0)
-                {
-                    return false;
-                }
-            }
-            return true;
-        }
-
-        public void Dispose()
-        {
-            _stop = true;
-            if (_sender != null) _sender.Close();
-            if (_commands != null) _commands.Close();
-            if (_history != null) _history.Stop();
         }
     }
 }
