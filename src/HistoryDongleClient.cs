@@ -345,8 +345,8 @@ namespace TorvoTro
             {
                 if (_clientSocket.Connected)
                 {
-                    _clientSocket.Disconnect(false);
                     _clientSocket.Shutdown(SocketShutdown.Both);
+                    _clientSocket.Disconnect(false);
                 }
                 _clientSocket.Close();
                 _clientSocket = null;

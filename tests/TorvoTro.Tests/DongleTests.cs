@@ -75,6 +75,12 @@ namespace TorvoTro.Tests
                     PatientFileHandling files = new PatientFileHandling();
                     Assert.True(Station.WaitFor(() => Enumerable.Range(0, 100).All(dsn =>
                         PatientFileHandling.CheckDongleForErrors(files.ReadDongleData(received.data_file_handle, dsn, 1)) == 1), 20000));
+
+                    // When its patient leaves the display the worker resets its open connection.
+                    HistoryDongleClient client = new HistoryDongleClient(station.Container);
+                    client.SetPatient("127.0.0.1", HistoryDongleClient.DONGLE_PORT);
+                    Assert.True(client.StartClient(33, false));
+                    client.Reset();
                 }
             }
         }
