@@ -137,7 +137,7 @@ namespace TorvoTro
 
         #region constructor and destructor
         /// <summary>
-        /// Constructor
+        /// The QRS part of the PeakDetector constructor.
         /// </summary>
         private void QrsInit()
         {

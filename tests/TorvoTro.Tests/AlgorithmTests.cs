@@ -10,7 +10,7 @@ namespace TorvoTro.Tests
     public class AlgorithmTests
     {
         /// <summary>A monitor sending live from firstDsn whose earlier records the station gets as history.</summary>
-        private static BedsideMonitor BackFilled(Station station, string uniqueId, int firstDsn, int hr, int variation, string local)
+        internal static BedsideMonitor BackFilled(Station station, string uniqueId, int firstDsn, int hr, int variation, string local)
         {
             BedsideMonitor monitor = new BedsideMonitor(uniqueId) { Hr = hr, HrVariation = variation, Local = IPAddress.Parse(local) };
             monitor.Start(new IPEndPoint(IPAddress.Loopback, 2001), firstDsn);

@@ -11,24 +11,11 @@ namespace TorvoTro.Tests
 {
     public class ExportPrintTests
     {
-        /// <summary>A live patient whose records before firstDsn the station got as history.</summary>
-        private static BedsideMonitor Recorded(Station station, string uniqueId, int firstDsn)
-        {
-            BedsideMonitor monitor = Station.Monitor(uniqueId, firstDsn);
-            station.WaitForPatient(uniqueId);
-            for (int dsn = 0; dsn < firstDsn; dsn++)
-            {
-                byte[] record = (byte[])monitor.Record(dsn).Clone();
-                station.Container.LoadPatientData(ref record, "127.0.0.1", false, true, true);
-            }
-            return monitor;
-        }
-
         [Fact]
         public void WriteFiles_exports_the_stored_numerics_and_waveforms_and_rewrites_without_stale_lines()
         {
             using (Station station = Station.Start(MivarelConfig.HIGH))
-            using (BedsideMonitor monitor = Recorded(station, "EX01", 10))
+            using (BedsideMonitor monitor = AlgorithmTests.BackFilled(station, "EX01", 10, 75, 0, "127.0.0.1"))
             {
                 Patient patient = station.WaitForPatient("EX01");
                 string folder = "MIVAREL DATA/" + patient.monitoring_period_start.ToString("MM-dd-yyyy-hh-mm-ss") + "_EX01";
@@ -54,7 +41,7 @@ namespace TorvoTro.Tests
         public void CreateDocument_prints_a_table_row_each_interval_only_when_vitals_are_chosen()
         {
             using (Station station = Station.Start(MivarelConfig.HIGH))
-            using (BedsideMonitor monitor = Recorded(station, "PR01", 620))
+            using (BedsideMonitor monitor = AlgorithmTests.BackFilled(station, "PR01", 620, 75, 0, "127.0.0.1"))
             {
                 Patient patient = station.WaitForPatient("PR01");
                 foreach (int interval in new[] { 60, 300, 600 })
@@ -72,7 +59,7 @@ namespace TorvoTro.Tests
         public void The_ECG_chart_fills_the_strips_from_the_stored_records_of_the_interval_and_prints_a_page()
         {
             using (Station station = Station.Start(MivarelConfig.HIGH))
-            using (BedsideMonitor monitor = Recorded(station, "PR02", 70))
+            using (BedsideMonitor monitor = AlgorithmTests.BackFilled(station, "PR02", 70, 75, 0, "127.0.0.1"))
             {
                 Patient patient = station.WaitForPatient("PR02");
                 PrintData print = new PrintData(patient, 0) { PRINT_WAVEFORM = true, PRINT_INTERVAL = 60 };
