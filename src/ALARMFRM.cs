@@ -511,6 +511,7 @@ namespace TorvoTro
             // 
             // _btnDefaults
             // 
+            this._btnDefaults.Enabled = false;
             this._btnDefaults.Location = new System.Drawing.Point(136, 278);
             this._btnDefaults.Name = "_btnDefaults";
             this._btnDefaults.Size = new System.Drawing.Size(75, 48);

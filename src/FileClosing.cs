@@ -201,6 +201,7 @@ namespace TorvoTro
                 // is overwritten on each pass.
                 buffer = _fileHandling.ReadPatientData(patient.data_file_handle, i, 1);
                 _rallenorAdaptor.extractPatient(buffer, ref patientData, null);
+                _rallenorAdaptor.ExtractStoredManualData(buffer, ref patientData);
                 vitals.AppendFormat("{0}:{1:00}:{2:00}\t{3}\t{4}\t{5}\t{6}\t{7}\t{8}\t{9}\t{10}\t{11}\t{12}\t{13}\t{14}\t{15}\t{16}\t{17}\t{18}\t{19}\t{20}\t{21}\t{22}\t{23}\t{24}\n",hours,minutes,seconds,
                     patientData.SPO2_VAL, patientData.HR_VAL, patientData.SYS_VAL, patientData.DIA_VAL, patientData.MAP_VAL, patientData.PP_VAL,
                     patientData.ETCO2_VAL, patientData.TEMP_VAL, patientData.RR_VAL,patientData.SI_VAL, patientData.HF_VAL, patientData.LF_VAL,
@@ -536,6 +537,7 @@ namespace TorvoTro
             {
                 buffer = _fileHandling.ReadPatientData(patient.data_file_handle, i, 1);
                 _rallenorAdaptor.extractPatient(buffer, ref patientData, null);
+                _rallenorAdaptor.ExtractStoredManualData(buffer, ref patientData);
                
                 // Wrapping the ticks in new DateTime keeps only the time of day for the first
                 // column and only the date for the second. Each column is formatted from its own

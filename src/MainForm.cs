@@ -1006,7 +1006,7 @@ namespace TorvoTro
 
         /// <summary>
         /// When neither single-patient panel is shown, the ref arguments are left as the caller
-        /// passed them. The vital panel always reports FullHeight as false.
+        /// passed them.
         /// </summary>
         public void GetGraphingOptions(ref bool bGridLines, ref bool bSlew, ref bool FullHeight, ref int zeroLine)
         {
@@ -1014,7 +1014,7 @@ namespace TorvoTro
             {
                 bGridLines = VitalPanel._bGridlines;
                 bSlew = VitalPanel._bFullSweep;
-                FullHeight = false;
+                FullHeight = VitalPanel._bFullScale;
                 zeroLine = VitalPanel._zeroLine;
 
 
@@ -1129,11 +1129,14 @@ namespace TorvoTro
 
             progress.UpdateStatus(70, "Saving Data");
             // The active patients' files are written, sharing the remaining 30 %.
-            Patient[] closingPatients = _patientContainer.GetAllActivePatient();
-            FileClosing fileClosing = new FileClosing(this);
-            for (int i = 0; i < closingPatients.Length; i++)
+            if (_patientContainer != null)
             {
-                fileClosing.WriteFiles(closingPatients[i], progress, 30 / closingPatients.Length);
+                Patient[] closingPatients = _patientContainer.GetAllActivePatient();
+                FileClosing fileClosing = new FileClosing(this);
+                for (int i = 0; i < closingPatients.Length; i++)
+                {
+                    fileClosing.WriteFiles(closingPatients[i], progress, 30 / closingPatients.Length);
+                }
             }
 
             progress.Dispose();

@@ -339,6 +339,7 @@ namespace TorvoTro
                             // MAX_PATIENTS slots are taken, the loop ends and the packet is
                             // dropped with a return of 0.
                             patientRecords[i].CreateNewPatient(rawData, ipAddress);
+                            patientRecords[i].isSerial = isSerial;
                             rallenorAdaptor.ExtractManualData(ref rawData, ref this.patientRecords[i]);
                             rallenorAdaptor.ExtractCommandsPacket(ref rawData, ref this.patientRecords[i]);
                             rallenorAdaptor.PacketManualData(ref rawData, this.patientRecords[i]);

@@ -89,6 +89,8 @@ namespace TorvoTro
                         _gEcg.Draw(chart);
                         _gPleth.Draw(chart);
                         _gResp.Draw(chart);
+                        // The margin bounds are in the page's own units: the chart takes no scale.
+                        e.Graphics.ResetTransform();
                         e.Graphics.DrawImage(chart, e.MarginBounds);
                     }
                 }
@@ -143,7 +145,7 @@ namespace TorvoTro
             temppatient.ClearPatient();
             output_fprint = new StringBuilder(_patient.data_sequence_number * 255);
             output_fprint.AppendFormat("Unique ID: {0}\tDevice ID: {1}\n\n", new string(_patient.unique_id), new string(_patient.device_id));
-            output_fprint.Append("TIME\t\tBPM\tSPO2\tSYS\tDIA\tMAP\tRR\tTEMP\tGCS\tE\tV\tM\n\n");
+            output_fprint.Append("TIME\tBPM\tSPO2\tSYS\tDIA\tMAP\tRR\tTEMP\tGCS\tE\tV\tM\n\n");
 
             for (int i = 0; i < _patient.data_sequence_number; i += _interval)
             {

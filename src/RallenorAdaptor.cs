@@ -93,6 +93,24 @@ namespace TorvoTro
             }
         }
 
+        // The inverse of PacketManualData for a stored record (in a live record these bytes carry
+        // command acknowledgements): HRC, HRV LF and HRV HF times 100, FF FF for none.
+        public void ExtractStoredManualData(byte[] rawData, ref Patient temp_patient_record)
+        {
+            temp_patient_record.hrc = StoredManualValue(rawData, 480);
+            temp_patient_record.hrv_lf = StoredManualValue(rawData, 482);
+            temp_patient_record.hrv_hf = StoredManualValue(rawData, 486);
+        }
+
+        private float StoredManualValue(byte[] rawData, int index)
+        {
+            if (rawData[index] == 255 && rawData[index + 1] == 255)
+            {
+                return Patient.INVALID_VALUE;
+            }
+            return (((int)rawData[index]) << 8 | ((int)rawData[index + 1])) / 100f;
+        }
+
         public void ExtractManualData(ref byte[] rawData, ref Patient temp_patient_record)
         {
             int temp = ((int)rawData[15]) << 16 | ((int)rawData[16]) << 8 | ((int)rawData[17]);

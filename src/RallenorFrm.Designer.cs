@@ -189,6 +189,7 @@ namespace TorvoTro
             // 
             this._tbxPassword.Location = new System.Drawing.Point(67, 45);
             this._tbxPassword.Name = "_tbxPassword";
+            this._tbxPassword.PasswordChar = '*';
             this._tbxPassword.Size = new System.Drawing.Size(99, 20);
             this._tbxPassword.TabIndex = 5;
             this._tbxPassword.Visible = true;

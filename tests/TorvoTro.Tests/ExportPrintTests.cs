@@ -18,6 +18,12 @@ namespace TorvoTro.Tests
             using (BedsideMonitor monitor = AlgorithmTests.BackFilled(station, "EX01", 10, 75, 0, "127.0.0.1"))
             {
                 Patient patient = station.WaitForPatient("EX01");
+                // The station's own HRC and HRV are packed into the records stored after they are set.
+                patient.hrc = 5.25f;
+                patient.hrv_hf = 33.5f;
+                patient.hrv_lf = 4;
+                int marked = patient.data_sequence_number + 2;
+                Assert.True(Station.WaitFor(() => patient.data_sequence_number > marked, 5000));
                 string folder = "MIVAREL DATA/" + patient.monitoring_period_start.ToString("MM-dd-yyyy-hh-mm-ss") + "_EX01";
                 Directory.CreateDirectory(folder);
                 File.WriteAllLines(folder + "/EX01_numerics.xls", Enumerable.Repeat("stale", 500));
@@ -30,6 +36,8 @@ namespace TorvoTro.Tests
                 Assert.Contains("\tSI\tHRV HF\tHRV LF\tHRC\t", numerics[0]);
                 string[] row = numerics[3].Split('\t');
                 Assert.Equal(new[] { "0:00:02", "97", "75", "120", "80" }, row.Take(5));
+                Assert.Equal(new[] { "-1", "-1", "-1" }, row.Skip(11).Take(3));
+                Assert.Equal(new[] { "33.5", "4", "5.25" }, numerics[marked + 1].Split('\t').Skip(11).Take(3));
                 string[] ecg = File.ReadAllLines(folder + "/EX01_ecg.xls");
                 Assert.Equal("SAMPLE RATE = 230", ecg[0]);
                 Assert.Equal(2 + records * 230, ecg.Length);
@@ -48,7 +56,9 @@ namespace TorvoTro.Tests
                 {
                     PrintData print = new PrintData(patient, 0) { PRINT_VITALS = true, PRINT_INTERVAL = interval };
                     print.CreateDocument();
-                    string[] rows = ((string)Station.Get(print, "_printOutput")).Split('\n').Skip(4).Where(l => l.Length > 0).ToArray();
+                    string[] lines = ((string)Station.Get(print, "_printOutput")).Split('\n');
+                    Assert.Equal(new[] { "TIME", "BPM", "SPO2" }, lines[2].Split('\t').Take(3));
+                    string[] rows = lines.Skip(4).Where(l => l.Length > 0).ToArray();
                     Assert.Equal((patient.data_sequence_number + interval - 1) / interval, rows.Length);
                     Assert.StartsWith(string.Format("{0}:{1:00}:00\t75\t97\t120\t80", interval / 3600, interval / 60 % 60), rows[1]);
                 }
@@ -80,7 +90,8 @@ namespace TorvoTro.Tests
                     PrintPageEventArgs e = new PrintPageEventArgs(g, new Rectangle(100, 100, 650, 900), new Rectangle(0, 0, 850, 1100), null);
                     typeof(PrintData).GetMethod("OnPrintPage", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(print, new object[] { e });
                     Assert.False(e.HasMorePages);
-                    Assert.Contains(Enumerable.Range(100, 650), x => page.GetPixel(x, 250).ToArgb() == Color.Black.ToArgb());
+                    // The chart fills the margins: it reaches their last quarter.
+                    Assert.Contains(Enumerable.Range(600, 150), x => page.GetPixel(x, 250).ToArgb() == Color.Black.ToArgb());
                 }
             }
         }

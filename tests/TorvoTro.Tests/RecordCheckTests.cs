@@ -57,5 +57,16 @@ namespace TorvoTro.Tests
                 Assert.Equal(1, new PatientFileHandling().CheckForErrors(new PatientFileHandling().ReadPatientData(patient.data_file_handle, 3, 1)));
             }
         }
+
+        [Fact]
+        public void A_patient_made_by_its_first_serial_record_is_a_serial_patient()
+        {
+            using (Station station = Station.Start(MivarelConfig.HIGH))
+            {
+                byte[] serial = Record("RC06", 1);
+                station.Container.LoadPatientData(ref serial, null, true, true, false);
+                Assert.True(station.Container.GetPatientById("RC06".ToCharArray()).isSerial);
+            }
+        }
     }
 }
