@@ -341,6 +341,8 @@ namespace TorvoTro
 
         public void Shutdown()
         {
+            // The receive that the shutdown completes then ends without re-arming.
+            _stateObject.workSocket = null;
             if (_clientSocket != null)
             {
                 if (_clientSocket.Connected)

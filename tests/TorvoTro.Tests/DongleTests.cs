@@ -77,10 +77,14 @@ namespace TorvoTro.Tests
                         PatientFileHandling.CheckDongleForErrors(files.ReadDongleData(received.data_file_handle, dsn, 1)) == 1), 20000));
 
                     // When its patient leaves the display the worker resets its open connection.
-                    HistoryDongleClient client = new HistoryDongleClient(station.Container);
-                    client.SetPatient("127.0.0.1", HistoryDongleClient.DONGLE_PORT);
-                    Assert.True(client.StartClient(33, false));
-                    client.Reset();
+                    // The reset raced the receive that it ends, so it is repeated.
+                    for (int i = 0; i < 200; i++)
+                    {
+                        HistoryDongleClient client = new HistoryDongleClient(station.Container);
+                        client.SetPatient("127.0.0.1", HistoryDongleClient.DONGLE_PORT);
+                        Assert.True(client.StartClient(33, false));
+                        client.Reset();
+                    }
                 }
             }
         }
