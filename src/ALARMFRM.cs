@@ -59,7 +59,7 @@ namespace TorvoTro
             _alarmId = alarmId;
             _decimalPlaces = decimalPlaces;
             
-            if (decimalPlaces > 0) _multiplier = decimalPlaces * 10;
+            if (decimalPlaces > 0) _multiplier = (int)Math.Pow(10, decimalPlaces);
             else _multiplier = 1;
             
             if (_patient == null)
