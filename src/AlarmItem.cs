@@ -31,9 +31,9 @@ namespace TorvoTro
         public const int MODE_LESS = 2;
 
         /// <summary>
-        /// INVALID has the same value as YELLOW, so callers cannot tell the two apart by value.
+        /// INVALID has a value distinct from every color code, so callers can tell them apart by value.
         /// </summary>
-        public const int INVALID = 2;
+        public const int INVALID = 0;
         public const int GREEN = 1;
         public const int YELLOW = 2;
         public const int RED = 3;
@@ -77,9 +77,9 @@ namespace TorvoTro
         /// <returns>Returns 0 if there is an error.  Returns 1 if set is successful.</returns>
         public int SetLimit(int id, int logicMode, int limit)
         {
-            // Both the ID and the mode must differ to reject a call; if either one matches, the
-            // limit is changed.
-            if (id != _id && _logicMode != logicMode)
+            // Both the ID and the mode must match to change the limit; if either one differs, the
+            // call is rejected.
+            if (id != _id || _logicMode != logicMode)
             {
                 // Caller not really asking to change limit        
                 return 0;
