@@ -127,6 +127,7 @@ namespace TorvoTro.CustomControls
             mIncrementTimer = new Timer();
             mIncrementTimer.Interval = 500;
             mIncrementTimer.Tick += new EventHandler(TimerTick);
+            mIncrementIntervalHold = 1;
         }
 
         /// <summary>
@@ -312,7 +313,8 @@ namespace TorvoTro.CustomControls
                         selectionStart += 1;
                     }
                 }
-                numericValue = int.Parse(stringNumeric.Replace(".", "").ToString());
+                if (!int.TryParse(stringNumeric.Replace(".", "").ToString(), out numericValue))
+                    return;
 
                 mCurrentValue = numericValue;
                 if (mCurrentValue != numericValue || changeOcurred)
@@ -335,6 +337,7 @@ namespace TorvoTro.CustomControls
 
             if (mDecimalPlaces > 0)
             {
+                returnString = value.ToString(new string('0', mDecimalPlaces + 1));
                 returnString = returnString.Insert(returnString.Length - mDecimalPlaces, ".");
             }
             mNumericTextBox.Text = returnString;
