@@ -79,7 +79,8 @@ namespace TorvoTro
             EndPoint RemoteEndPoint = new IPEndPoint(0, 0);
             try
             {
-                receiveSocket.EndReceiveFrom(result, ref RemoteEndPoint);
+                int received = receiveSocket.EndReceiveFrom(result, ref RemoteEndPoint);
+                Array.Clear(recBuffer, received, recBuffer.Length - received);
                 _ipAddress = RemoteEndPoint.ToString();
             }
             catch
