@@ -203,9 +203,9 @@ namespace TorvoTro
             // Only a positive stored value is preloaded; otherwise the box keeps its default.
             if (_patient.etco2 > 0)
             {
-                // The control keeps its default 0 to 100 range, so a stored value above 100 throws
-                // here.
-                _numEtco2.Value = (decimal)_patient.etco2;
+                // The control keeps its default 0 to 100 range, so a stored value above the maximum
+                // is shown as the maximum.
+                _numEtco2.Value = Math.Min((decimal)_patient.etco2, _numEtco2.Maximum);
             }
         }
 
