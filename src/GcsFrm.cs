@@ -206,6 +206,7 @@ namespace TorvoTro
 			// Opens only when nothing is peeked, that is, when the peek id equals the empty id.
 			if (this._patient == null || !PatientContainer.CompareUniqueId(Patient.unique_id_peek, Patient.EMPTY_UNIQUE_ID))
 			{
+				this._mainForm.DialogCloseReset();
 				base.Close();
 				return;
 			}
