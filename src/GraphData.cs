@@ -21,6 +21,7 @@ namespace TorvoTro
 		private bool _autoClearBg;
 		
 		private IntPtr _win32Pen;
+		private IntPtr _win32Brush;
 
 		public GraphData(int size, int yInterval, int invalidData, Color color)
 		{
@@ -279,7 +280,7 @@ namespace TorvoTro
 			}
 			if (_isNibp)
 			{
-				if (_lowScaledGraph == null || _lowScaledGraph.Length != _width)
+				if (_lowScaledGraph == null || _lowScaledGraph.Length != _width || lowScaledGraph == null || lowScaledGraph.Length != _width)
 				{
 					lowScaledGraph = new int[_width];
 					_lowScaledGraph = new int[_width];
@@ -346,7 +347,7 @@ namespace TorvoTro
 			}
 			if (_isNibp)
 			{
-				if (_lowScaledGraph == null || _lowScaledGraph.Length != _width)
+				if (_lowScaledGraph == null || _lowScaledGraph.Length != _width || lowScaledGraph == null || lowScaledGraph.Length != _width)
 				{
 					lowScaledGraph = new int[_width];
 					_lowScaledGraph = new int[_width];
@@ -723,6 +724,11 @@ namespace TorvoTro
 
 			Graphics g = Graphics.FromImage(image);
 			IntPtr dc = g.GetHdc();
+			if (_win32Brush == IntPtr.Zero)
+			{
+				_win32Brush = Win32Support.CreateSolidBrush(0);
+			}
+			Win32Support.SelectObject(dc, _win32Brush);
 			if ( _autoClearBg )
 			{
 				Win32Support.Rectangle(dc, _drawArea.Left, _drawArea.Top, _drawArea.Right, _drawArea.Bottom);
@@ -743,7 +749,7 @@ namespace TorvoTro
 			int currAnim2 = (int)(m1 * percent); // just first half of segment
 
 			Win32Support.SelectObject(dc, _win32Pen);
-			IntPtr bBlack= Win32Support.CreateSolidBrush(0);
+			IntPtr bBlack= _win32Brush;
 			Win32Support.SelectObject(dc, bBlack);
 
 			Win32Support.MoveToEx(dc, _x, _y+_height - _scaledGraph[1 + nextAnim], IntPtr.Zero);
