@@ -286,10 +286,10 @@ namespace TorvoTro
             const double f1 = .04;
             const double f2 = .15;
 
-            // Band edges become bin indices by scaling frequency by the 512 magnitude bins over
-            // the sampling rate, plus one; at 4 Hz, 0.04 Hz gives bin 6 and 0.15 Hz gives bin 20.
-            int range1 = (int)((f1 * frequencies.Length) / samplingFrequency) + 1;
-            int range2 = (int)((f2 * frequencies.Length) / samplingFrequency) + 1;
+            // Band edges become bin indices by scaling frequency by the 1024-point FFT length over
+            // the sampling rate, plus one; at 4 Hz, 0.04 Hz gives bin 11 and 0.15 Hz gives bin 39.
+            int range1 = (int)((f1 * sampleSize) / samplingFrequency) + 1;
+            int range2 = (int)((f2 * sampleSize) / samplingFrequency) + 1;
 
             double LF = 0;
             for (int i = range1; i <= (int)range2; ++i)
@@ -310,8 +310,8 @@ namespace TorvoTro
             const double f1 = .15;
             const double f2 = .4;
 
-            int range1 = (int)((f1 * frequencies.Length) / samplingFrequency) + 1;
-            int range2 = (int)((f2 * frequencies.Length) / samplingFrequency) + 1;
+            int range1 = (int)((f1 * sampleSize) / samplingFrequency) + 1;
+            int range2 = (int)((f2 * sampleSize) / samplingFrequency) + 1;
 
             double HF = 0;
             for (int i = range1; i <= (int)range2; ++i)
