@@ -177,6 +177,7 @@ namespace TorvoTro
                         catch
                         {
                             Shutdown();
+                            return false;
                         }
                     }
                     else
@@ -189,6 +190,7 @@ namespace TorvoTro
                         catch
                         {
                             Shutdown();
+                            return false;
                         }
                     }
 
@@ -381,6 +383,12 @@ namespace TorvoTro
                 }
 
                 int bytesRead = _clientSocket.EndReceive(ar);
+                if (bytesRead == 0)
+                {
+                    _receiveDone.Set();
+                    Shutdown();
+                    return;
+                }
                 if (bytesRead > 0)
                 {
                     Array.Copy(_stateObject.receiveBuffer, 0, _stateObject.processBuffer, _stateObject.lastWrite, bytesRead);
