@@ -88,6 +88,7 @@ namespace TorvoTro
                 }
                 if (numBytesSent == -1)
                 {
+                    connected = false;
                     WinsockTcp.shutdown(file_sync_socket, 0);
                     WinsockTcp.closesocket(file_sync_socket);
                     return -1;
@@ -107,6 +108,7 @@ namespace TorvoTro
 
                 if (numBytesReceived <= 0)
                 {
+                    connected = false;
                     WinsockTcp.shutdown(file_sync_socket, 0);
                     WinsockTcp.closesocket(file_sync_socket);
                     return -1;
