@@ -92,9 +92,14 @@ namespace TorvoTro
             this._stopThread = false;
             this._requestedUniqueId = new char[4];
 
-            if (this._listener != null && this._listener.Server != null && this._listener.Server.Connected)
+            if (this._listener != null)
             {
                 this.Shutdown();
+                this._listener.Stop();
+            }
+            if (this._stateObject != null && this._stateObject.workSocket != null)
+            {
+                this._stateObject.workSocket.Close();
             }
             this._listener = null;
             this._stateObject = new StateFileObject();
@@ -215,6 +220,13 @@ namespace TorvoTro
                     }
                 }
 
+                // Remote side closed the connection
+                if (bytesRead == 0)
+                {
+                    client.Close();
+                    return;
+                }
+
                 // Keep the ball rolling
                 client.BeginReceive(this._stateObject.receiveBuffer, 0, StateFileObject.RECEIVE_BUFFER_SIZE, 0, this._receiveAsync, null);
             }
@@ -242,6 +254,14 @@ namespace TorvoTro
                     if (this._listenerSocket != null)
                     {
                         this._listenerSocket.Close();
+                    }
+                    if (this._listener != null)
+                    {
+                        this._listener.Stop();
+                    }
+                    if (this._stateObject.workSocket != null)
+                    {
+                        this._stateObject.workSocket.Close();
                     }
                 }
                 
