@@ -702,7 +702,10 @@ namespace TorvoTro
 			{
 				this.CreateRecord();
 			}
-			this.status = 1;
+			else
+			{
+				this.status = 1;
+			}
 		}
 
 		public void CreateRecord()
