@@ -189,8 +189,12 @@ namespace TorvoTro
 		}
 		//-------------------------------------------------------
 		protected override void OnResize(EventArgs eventargs) {
+			Bitmap oldDrawArea = _drawArea;
+			Graphics oldG = _g;
 			_drawArea = new Bitmap(this.Width, this.Height);
 			_g = Graphics.FromImage(_drawArea);
+			if (oldG != null) oldG.Dispose();
+			if (oldDrawArea != null) oldDrawArea.Dispose();
 
 			_topMenuStrip = new Rectangle(0, 0, this.Width, 20);
 			_lowMenuStrip = new Rectangle(0, this.Height / 2, this.Width, 20);
