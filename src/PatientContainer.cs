@@ -2517,7 +2517,7 @@ namespace TorvoTro
 
         private void CheckOutdatedConnectionErrors()
         {
-            try
+            lock (_connectionTimouts) try
             {
                 // The loop runs backwards so RemoveAt does not shift entries that are still to be
                 // checked.
@@ -2537,7 +2537,7 @@ namespace TorvoTro
         private bool CheckForConnectionError(string uniqueIdInsert)
         {
             bool isErrorFound = false;
-            try
+            lock (_connectionTimouts) try
             {
                 for (int i = _connectionTimouts.Count - 1; i >= 0 && isErrorFound == false; i--)
                 {
@@ -2556,7 +2556,7 @@ namespace TorvoTro
         private bool InsertConnectionError(string uniqueIdInsert)
         {
             bool isInserted = false;
-            try
+            lock (_connectionTimouts) try
             {
                 for (int i = _connectionTimouts.Count - 1; i >= 0 && isInserted == false; i--)
                 {
