@@ -104,7 +104,7 @@ namespace TorvoTro
             string outputSection = "";
             e.HasMorePages = false;
 
-            while (((_lastFind = _printOutput.IndexOf('\n', _lastFind + 1)) > 0) && !fullstrfound)
+            while (!fullstrfound && ((_lastFind = _printOutput.IndexOf('\n', _lastFind + 1)) > 0))
             {
                 _lineCount = (_lineCount + 1) % lineCount;
                 outputSection += _printOutput.Substring(_prevFind, (_lastFind + 1) - _prevFind);
