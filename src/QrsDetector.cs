@@ -833,6 +833,6 @@ namespace TorvoTro
             }
             return ( 0 );
         }
-        static Int32[] qrsbuf = new Int32[8];
+        Int32[] qrsbuf = new Int32[8];
     }
 }
