@@ -250,7 +250,7 @@ namespace TorvoTro
             }
             temp_patient_record.bp_dia = temp;
             temp = rawData[30];
-            if (temp != 255 || temp == 0)
+            if (temp != 255 && temp != 0 && temp_patient_record.bp_dia != -1)
             {
                 temp_patient_record.bp_sys = temp + temp_patient_record.bp_dia;
             }
