@@ -70,6 +70,7 @@ namespace TorvoTro
             // started and Initialize never runs.
             if ( _patient == null || ( PatientContainer.CompareUniqueId( Patient.unique_id_peek, Patient.EMPTY_UNIQUE_ID ) == false ) )
             {
+                _mainForm.DialogCloseReset();
                 Close();
                 return;
             }
@@ -203,6 +204,11 @@ namespace TorvoTro
             {
                 if ( components != null )
                     components.Dispose();
+                if ( _timer != null )
+                {
+                    _timer.Stop();
+                    _timer.Dispose();
+                }
 
             }
             base.Dispose( disposing );
