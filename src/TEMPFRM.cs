@@ -27,6 +27,7 @@ namespace TorvoTro
             // empty id.
             if (_patient == null || !PatientContainer.CompareUniqueId(Patient.unique_id_peek, Patient.EMPTY_UNIQUE_ID))
             {
+                _mainForm.DialogCloseReset();
                 Close();
                 return;
             }
