@@ -34,7 +34,7 @@ namespace TorvoTro
             for (int i = 0; i < filename.Length; i++)
             {
                 hr = 0;
-                reader = new StreamReader(File.Open(String.Format("{0}{1}.csv", path, filename[i]), FileMode.Open));
+                reader = new StreamReader(File.Open(String.Format("{0}{1}", path, filename[i]), FileMode.Open));
                 while ((reader.Peek() >= 0))
                 {
                     string lines = reader.ReadLine();
@@ -176,8 +176,8 @@ namespace TorvoTro
                         }
                         if (currHr != 0 && currHr != NA_VALUE)
                         {
-                            currTemp = currHc / currHr;
-                            currGsc = currHr - currBp;
+                            currTemp = currHc != NA_VALUE ? currHc / currHr : NA_VALUE;
+                            currGsc = currBp != NA_VALUE ? currHr - currBp : NA_VALUE;
                         }
                         else
                         {

@@ -101,7 +101,7 @@ namespace TorvoTro.Tests
             Station.UseOutputFolder();
             string folder = Program.DIRECTORY_DRIVE + "/Documents and Settings/Administrator/Desktop/Test/";
             Directory.CreateDirectory(folder);
-            File.WriteAllLines(folder + "6.txt.csv", new[] {
+            File.WriteAllLines(folder + "6.txt", new[] {
                 string.Join(",", NewLsiWeights.hospitalMeans.Select(v => v.ToString(System.Globalization.CultureInfo.InvariantCulture))),
                 string.Join(",", Enumerable.Repeat("-999", 19)) });
 
