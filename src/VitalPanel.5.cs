@@ -27,6 +27,7 @@ namespace TorvoTro
                         mV = _rEcg.Height / (_rEcg.Width / 5f * 0.4f);
                         _lblEcgHigh.Text = string.Format("{0:0.0}mV", mV);
                         _lblEcgLow.Text = "0mV";
+                        _lblEcgVScale.Text = string.Format("{0:0.0#}mV/div", mV / 5f);
                         // The baseline stays at raw value 1250 and the window shifts around it, so
                         // _zeroLine sets the baseline's percentage share of the span, with integer
                         // division truncating. For example, a span of 5000 with _zeroLine 30 gives
