@@ -566,7 +566,7 @@ namespace TorvoTro
             //
             // _pbPpAlarm
             //
-            _pbPpAlarm.BackColor = System.Drawing.Color.Black;            _pbPpAlarm.Location = new System.Drawing.Point(844, 608);            _pbPpAlarm.Name = "_pbHrcAlarm";
+            _pbPpAlarm.BackColor = System.Drawing.Color.Black;            _pbPpAlarm.Location = new System.Drawing.Point(844, 608);            _pbPpAlarm.Name = "_pbPpAlarm";
             _pbPpAlarm.Size = new System.Drawing.Size(21, 23);            _pbPpAlarm.TabIndex = 84;
             _pbPpAlarm.TabStop = false;
             _pbPpAlarm.BackgroundImageLayout = ImageLayout.Center;
