@@ -161,6 +161,7 @@ namespace TorvoTro
 			_tmrTrend.Interval = 5000;
 
 			_tmrWaveform.Tick += new EventHandler(TimerHandling);
+			_tmrTrend.Tick += new EventHandler(TimerHandling);
 
 			_sbWaveform.Scroll += new ScrollEventHandler(ScrollBarHandling);
 			_sbWaveform.ValueChanged += new EventHandler(WaveformGraphingHandling);
