@@ -64,6 +64,7 @@ namespace TorvoTro
             
             if (_patient == null)
             {
+                _mainForm.DialogCloseReset();
                 Close();
                 return;
             }

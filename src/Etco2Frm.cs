@@ -170,6 +170,7 @@ namespace TorvoTro
             if (!(_patient != null && PatientContainer.CompareUniqueId(Patient.unique_id_peek, Patient.EMPTY_UNIQUE_ID)))
             {
                 // No active patient
+                _mainForm.DialogCloseReset();
                 Close();
                 return;
             }

@@ -36,6 +36,7 @@ namespace TorvoTro
             // id, meaning no patient is being peeked at.
             if (_patient == null || !PatientContainer.CompareUniqueId(Patient.unique_id_peek, Patient.EMPTY_UNIQUE_ID))
             {
+                this._mainForm.DialogCloseReset();
                 this.Close();
                 return;
             }

@@ -95,6 +95,7 @@ namespace TorvoTro
 			// Opens only for an existing active patient while no peek is in progress.
 			if (_patient == null || !PatientContainer.CompareUniqueId (Patient.unique_id_peek, Patient.EMPTY_UNIQUE_ID))
 			{
+				_mainForm.DialogCloseReset ();
 				Close ();
 				return;
 			}

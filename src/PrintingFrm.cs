@@ -216,6 +216,7 @@ namespace TorvoTro
 			// never created and the return keeps the code below from touching them.
 			if (null == _patient)
 			{
+				_mainForm.DialogCloseReset ();
 				Close ();
 				return; //then theres nothing to print
 			}

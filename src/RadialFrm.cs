@@ -168,6 +168,7 @@ namespace TorvoTro
 			// EMPTY_UNIQUE_ID; otherwise it closes before any control is created and returns.
 			if (_patient == null || !PatientContainer.CompareUniqueId (Patient.unique_id_peek, Patient.EMPTY_UNIQUE_ID))
 			{
+				_mainForm.DialogCloseReset ();
 				Close ();
 				return;
 			}

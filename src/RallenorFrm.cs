@@ -24,6 +24,7 @@ namespace TorvoTro
 
             if (_patient == null || !PatientContainer.CompareUniqueId(Patient.unique_id_peek, Patient.EMPTY_UNIQUE_ID))
             {
+                _mainForm.DialogCloseReset();
                 Close();
                 return;
             }

@@ -28,6 +28,7 @@ namespace TorvoTro
 			this._patient = this._mainForm._patientContainer.GetPatientById(Patient.unique_id_active);
 			if (this._patient == null || (!PatientContainer.CompareUniqueId(Patient.unique_id_peek, Patient.EMPTY_UNIQUE_ID)))
 			{
+				this._mainForm.DialogCloseReset();
 				this.Close();
 				return;
 			}

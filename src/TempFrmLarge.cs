@@ -32,6 +32,7 @@ namespace TorvoTro
             // otherwise the form closes before its controls are built.
             if (_patient == null || !PatientContainer.CompareUniqueId(Patient.unique_id_peek, Patient.EMPTY_UNIQUE_ID))
             {
+                _mainForm.DialogCloseReset();
                 Close(); 
                 return;
             }
