@@ -169,7 +169,7 @@ namespace TorvoTro
         {
             if ((decimal)this._patient.respiration_rate >= this._minimum)
             {
-                _numRespRate.Value = (decimal)this._patient.respiration_rate;
+                _numRespRate.Value = Math.Min((decimal)this._patient.respiration_rate, _numRespRate.Maximum);
             }
             else
             {
