@@ -708,6 +708,8 @@ namespace TorvoTro
                 if(_clientDC != null)
                     _clientDC.Dispose();
                 _clientDC = CreateGraphics();
+                if (_drawArea != null)
+                    _drawArea.Dispose();
                 _drawArea = new Bitmap(Width, Height);
                 Graphics g = Graphics.FromImage(_drawArea);
                 g.Clear(Color.Black);
