@@ -258,7 +258,13 @@ namespace TorvoTro
                         _receiveDone.Set(); 
                     }
                 }
-                // The receive is re-armed after each read, including a zero-byte read.
+                // A zero-byte read means the server closed the connection, so the loop ends there;
+                // the next failed send shuts the socket down.
+                if (bytesRead == 0)
+                {
+                    _receiveDone.Set();
+                    return;
+                }
                 client.BeginReceive(_stateObject.receiveBuffer, 0, StateObjectDongle.RECEIVE_BUFFER_SIZE, 0, _receiveAsync, null);
                 
             }
