@@ -59,7 +59,7 @@ namespace TorvoTro.Tests
         }
 
         [Fact]
-        public void HRV_of_a_constant_RR_series_is_zero_and_an_alternating_one_is_high_frequency()
+        public void HRV_of_a_constant_RR_series_is_zero_an_alternating_one_is_high_frequency_and_a_slow_swing_low()
         {
             HRV hrv = new HRV(4);
             HRVPoint constant = hrv.ComputeHRV(Enumerable.Repeat(800, 200).ToArray());
@@ -68,6 +68,9 @@ namespace TorvoTro.Tests
 
             HRVPoint alternating = hrv.ComputeHRV(Enumerable.Range(0, 200).Select(i => i % 2 == 0 ? 800 : 820).ToArray());
             Assert.True(alternating.HF > alternating.LF);
+            // 256 s of beats, the 1024 points at 4 Hz, swinging every 10 s: 0.1 Hz is low frequency.
+            HRVPoint slow = hrv.ComputeHRV(Enumerable.Range(0, 320).Select(i => 800 + (int)(40 * Math.Sin(2 * Math.PI * i / 12.5))).ToArray());
+            Assert.True(slow.LF > slow.HF);
             Assert.Null(hrv.ComputeHRV(new[] { 800 }));
         }
 

@@ -33,6 +33,11 @@ namespace TorvoTro.Tests
                 Station.Pump(1500);
                 VitalPanel panel = station.Form.Controls.OfType<VitalPanel>().Single();
                 Assert.Same(patient, panel._workingPatient);
+
+                // The systolic byte is an offset from the diastolic one, so it means nothing without it.
+                monitor.Dia = 0;
+                Assert.True(Station.WaitFor(() => patient.bp_dia == -1, 5000));
+                Assert.Equal(-1, patient.bp_sys);
             }
         }
 

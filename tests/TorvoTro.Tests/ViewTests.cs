@@ -78,16 +78,21 @@ namespace TorvoTro.Tests
         }
     
         [Fact]
-        public void The_strip_severity_is_red_for_a_red_SpO2_while_HR_is_in_range()
+        public void The_strip_severity_is_red_for_a_red_SpO2_while_HR_is_in_range_and_green_for_readings_in_range()
         {
             using (Station station = Station.Start(MivarelConfig.HIGH))
             using (BedsideMonitor monitor = new BedsideMonitor("SV01") { Spo2 = 80 })
+            using (BedsideMonitor normal = new BedsideMonitor("SV02") { Local = IPAddress.Parse("127.0.0.2") })
             {
                 monitor.Start(new IPEndPoint(IPAddress.Loopback, 2001), 0);
+                normal.Start(new IPEndPoint(IPAddress.Loopback, 2001), 0);
                 Patient patient = station.WaitForPatient("SV01");
+                Patient inRange = station.WaitForPatient("SV02");
                 Station.Pump(2500);
                 Assert.Equal(75, patient.hr);
                 Assert.Equal(3, patient.max_alarm_severity);
+                // Its HRC, HRV and LSI have no reading yet, and a missing reading raises no alarm.
+                Assert.Equal(1, inRange.max_alarm_severity);
             }
         }
 
