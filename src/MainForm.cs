@@ -393,7 +393,7 @@ namespace TorvoTro
 
                 for (int j = 0; j < _activePatients.Length; j++)
                 {
-                    int lsiCriticality = _alarmHandler.CheckAlarm(10, _activePatients[j].LSI_VAL);
+                    int lsiCriticality = _alarmHandler.CheckAlarm(AlarmItem.LSI, _activePatients[j].LSI_VAL);
 
                     dongle = _patientContainer.GetDongleByPatientUniqueId(_activePatients[j].unique_id);
                     //Patient level will be computed and assigned to the uploadComplete patients that have lsi activated.
@@ -431,54 +431,54 @@ namespace TorvoTro
 
                     // A TEMP_VAL of -1 is passed through unscaled. Any other value is multiplied
                     // by 10 before the check, so a reading of 37 is checked as 370.
-                    criticality = _alarmHandler.CheckAlarm(8, _activePatients[j].TEMP_VAL == -1 ? _activePatients[j].TEMP_VAL : _activePatients[j].TEMP_VAL * 10);
+                    criticality = _alarmHandler.CheckAlarm(AlarmItem.TEMPERATURE, _activePatients[j].TEMP_VAL == -1 ? _activePatients[j].TEMP_VAL : _activePatients[j].TEMP_VAL * 10);
                     if (criticality >= 1 && criticality <= 3)
                     {
                         _activePatients[j].max_alarm_severity = Math.Max(_activePatients[j].max_alarm_severity, criticality);
                     }
 
-                    criticality = _alarmHandler.CheckAlarm(9, _activePatients[j].SI_VAL);
+                    criticality = _alarmHandler.CheckAlarm(AlarmItem.SI, _activePatients[j].SI_VAL);
                     if (criticality >= 1 && criticality <= 3)
                     {
                         _activePatients[j].max_alarm_severity = Math.Max(_activePatients[j].max_alarm_severity, criticality);
                     }
 
-                    criticality = _alarmHandler.CheckAlarm(11, _activePatients[j].PP_VAL);
+                    criticality = _alarmHandler.CheckAlarm(AlarmItem.PP, _activePatients[j].PP_VAL);
                     if (criticality >= 1 && criticality <= 3)
                     {
                         _activePatients[j].max_alarm_severity = Math.Max(_activePatients[j].max_alarm_severity, criticality);
                     }
 
-                    criticality = _alarmHandler.CheckAlarm(12, _activePatients[j].HRC_VAL);
+                    criticality = _alarmHandler.CheckAlarm(AlarmItem.HRC, _activePatients[j].HRC_VAL);
                     if (criticality >= 1 && criticality <= 3)
                     {
                         _activePatients[j].max_alarm_severity = Math.Max(_activePatients[j].max_alarm_severity, criticality);
                     }
 
-                    criticality = _alarmHandler.CheckAlarm(13, _activePatients[j].HFLF_VAL);
+                    criticality = _alarmHandler.CheckAlarm(AlarmItem.HRV, _activePatients[j].HFLF_VAL);
                     if (criticality >= 1 && criticality <= 3)
                     {
                         _activePatients[j].max_alarm_severity = Math.Max(_activePatients[j].max_alarm_severity, criticality);
                     }
 
-                    criticality = _alarmHandler.CheckAlarm(14, _activePatients[j].GCS_VAL);
+                    criticality = _alarmHandler.CheckAlarm(AlarmItem.GCS, _activePatients[j].GCS_VAL);
                     if (criticality >= 1 && criticality <= 3)
                     {
                         _activePatients[j].max_alarm_severity = Math.Max(_activePatients[j].max_alarm_severity, criticality);
                     }
 
-                    criticality = _alarmHandler.CheckAlarm(15, _activePatients[j].RTS_VAL);
+                    criticality = _alarmHandler.CheckAlarm(AlarmItem.RTS, _activePatients[j].RTS_VAL);
                     if (criticality >= 1 && criticality <= 3)
                     {
                         _activePatients[j].max_alarm_severity = Math.Max(_activePatients[j].max_alarm_severity, criticality);
                     }
 
-                    criticality = _alarmHandler.CheckAlarm(16, _activePatients[j].FTS_VAL);
+                    criticality = _alarmHandler.CheckAlarm(AlarmItem.FTS, _activePatients[j].FTS_VAL);
                     if (criticality >= 1 && criticality <= 3)
                     {
                         _activePatients[j].max_alarm_severity = Math.Max(_activePatients[j].max_alarm_severity, criticality);
                     }
-                    criticality = _alarmHandler.CheckAlarm(17, _activePatients[j].RADIAL_VAL);
+                    criticality = _alarmHandler.CheckAlarm(AlarmItem.RADIAL, _activePatients[j].RADIAL_VAL);
                     if (criticality >= 1 && criticality <= 3)
                     {
                         _activePatients[j].max_alarm_severity = Math.Max(_activePatients[j].max_alarm_severity, criticality);
@@ -488,13 +488,13 @@ namespace TorvoTro
                     // severity built so far.
                     if (dongle == null)
                     {
-                        alarmCriticality = _alarmHandler.CheckAlarm(6, _activePatients[j].RR_VAL);
-                        criticality = _alarmHandler.CheckAlarm(7, _activePatients[j].ETCO2_VAL);
+                        alarmCriticality = _alarmHandler.CheckAlarm(AlarmItem.RR, _activePatients[j].RR_VAL);
+                        criticality = _alarmHandler.CheckAlarm(AlarmItem.ETCO2, _activePatients[j].ETCO2_VAL);
                     }
                     else
                     {
-                        alarmCriticality = Math.Max(_activePatients[j].max_alarm_severity, _alarmHandler.CheckAlarm(6, dongle.RR_VAL));
-                        criticality = Math.Max(_activePatients[j].max_alarm_severity, _alarmHandler.CheckAlarm(7, dongle.ETCO2_VAL));
+                        alarmCriticality = Math.Max(_activePatients[j].max_alarm_severity, _alarmHandler.CheckAlarm(AlarmItem.RR, dongle.RR_VAL));
+                        criticality = Math.Max(_activePatients[j].max_alarm_severity, _alarmHandler.CheckAlarm(AlarmItem.ETCO2, dongle.ETCO2_VAL));
                     }
 
                     if (criticality >= 1 && criticality <= 3)
@@ -538,19 +538,19 @@ namespace TorvoTro
                         _activePatients[h].max_alarm_severity = Math.Max(_activePatients[h].max_alarm_severity, otherCriticality);
                     }
 
-                    criticality = _alarmHandler.CheckAlarm(8, _activePatients[h].TEMP_VAL == -1 ? _activePatients[h].TEMP_VAL : _activePatients[h].TEMP_VAL * 10);
+                    criticality = _alarmHandler.CheckAlarm(AlarmItem.TEMPERATURE, _activePatients[h].TEMP_VAL == -1 ? _activePatients[h].TEMP_VAL : _activePatients[h].TEMP_VAL * 10);
                     if (criticality >= 1 && criticality <= 3)
                     {
                         _activePatients[h].max_alarm_severity = Math.Max(_activePatients[h].max_alarm_severity, criticality);
                     }
 
-                    criticality = _alarmHandler.CheckAlarm(14, _activePatients[h].GCS_VAL);
+                    criticality = _alarmHandler.CheckAlarm(AlarmItem.GCS, _activePatients[h].GCS_VAL);
                     if (criticality >= 1 && criticality <= 3)
                     {
                         _activePatients[h].max_alarm_severity = Math.Max(_activePatients[h].max_alarm_severity, criticality);
                     }
 
-                    criticality = _alarmHandler.CheckAlarm(6, _activePatients[h].RR_VAL);
+                    criticality = _alarmHandler.CheckAlarm(AlarmItem.RR, _activePatients[h].RR_VAL);
                     if (criticality >= 1 && criticality <= 3)
                     {
                         _activePatients[h].max_alarm_severity = Math.Max(_activePatients[h].max_alarm_severity, criticality);

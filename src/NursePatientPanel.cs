@@ -473,28 +473,28 @@ namespace TorvoTro
             _mainForm._alarmHandler.AlarmFromRallenor(_workingPatient, out _alHr, out _alSpo2, out _alSys, out _alDia);
             // Temperature is passed scaled by ten, except for -1, which is passed through
             // unchanged so it is not turned into -10.
-            _alTemp = _mainForm._alarmHandler.CheckAlarm(8, _workingPatient.TEMP_VAL == -1 ? _workingPatient.TEMP_VAL : _workingPatient.TEMP_VAL * 10);
-            _alSi = _mainForm._alarmHandler.CheckAlarm(9, _workingPatient.SI_VAL);
-            _alLsi = _mainForm._alarmHandler.CheckAlarm(10, _workingPatient.LSI_VAL);
-            _alPp = _mainForm._alarmHandler.CheckAlarm(11, _workingPatient.PP_VAL);
-            _alHrc = _mainForm._alarmHandler.CheckAlarm(12, _workingPatient.HRC_VAL);
-            _alHrv = _mainForm._alarmHandler.CheckAlarm(13, _workingPatient.HFLF_VAL);
-            _alGcs = _mainForm._alarmHandler.CheckAlarm(14, _workingPatient.GCS_VAL);
-            _alRts = _mainForm._alarmHandler.CheckAlarm(15, _workingPatient.RTS_VAL);
-            _alFts = _mainForm._alarmHandler.CheckAlarm(16, _workingPatient.FTS_VAL);
-            _alRadial = _mainForm._alarmHandler.CheckAlarm(17, _workingPatient.RADIAL_VAL);
+            _alTemp = _mainForm._alarmHandler.CheckAlarm(AlarmItem.TEMPERATURE, _workingPatient.TEMP_VAL == -1 ? _workingPatient.TEMP_VAL : _workingPatient.TEMP_VAL * 10);
+            _alSi = _mainForm._alarmHandler.CheckAlarm(AlarmItem.SI, _workingPatient.SI_VAL);
+            _alLsi = _mainForm._alarmHandler.CheckAlarm(AlarmItem.LSI, _workingPatient.LSI_VAL);
+            _alPp = _mainForm._alarmHandler.CheckAlarm(AlarmItem.PP, _workingPatient.PP_VAL);
+            _alHrc = _mainForm._alarmHandler.CheckAlarm(AlarmItem.HRC, _workingPatient.HRC_VAL);
+            _alHrv = _mainForm._alarmHandler.CheckAlarm(AlarmItem.HRV, _workingPatient.HFLF_VAL);
+            _alGcs = _mainForm._alarmHandler.CheckAlarm(AlarmItem.GCS, _workingPatient.GCS_VAL);
+            _alRts = _mainForm._alarmHandler.CheckAlarm(AlarmItem.RTS, _workingPatient.RTS_VAL);
+            _alFts = _mainForm._alarmHandler.CheckAlarm(AlarmItem.FTS, _workingPatient.FTS_VAL);
+            _alRadial = _mainForm._alarmHandler.CheckAlarm(AlarmItem.RADIAL, _workingPatient.RADIAL_VAL);
 
             // RR and EtCO2 alarms use the same source as the displayed values in UpdateValues, so
             // colour and number always match.
             if (_workingDongle == null || _workingDongle.status == 0)
             {
-                _alRr = _mainForm._alarmHandler.CheckAlarm(6, _workingPatient.RR_VAL);
-                _alEtco2 = _mainForm._alarmHandler.CheckAlarm(7, _workingPatient.ETCO2_VAL);
+                _alRr = _mainForm._alarmHandler.CheckAlarm(AlarmItem.RR, _workingPatient.RR_VAL);
+                _alEtco2 = _mainForm._alarmHandler.CheckAlarm(AlarmItem.ETCO2, _workingPatient.ETCO2_VAL);
             }
             else
             {
-                _alRr = _mainForm._alarmHandler.CheckAlarm(6, _workingDongle.RR_VAL);
-                _alEtco2 = _mainForm._alarmHandler.CheckAlarm(7, _workingDongle.ETCO2_VAL);
+                _alRr = _mainForm._alarmHandler.CheckAlarm(AlarmItem.RR, _workingDongle.RR_VAL);
+                _alEtco2 = _mainForm._alarmHandler.CheckAlarm(AlarmItem.ETCO2, _workingDongle.ETCO2_VAL);
             }
 
             // The NIBP block takes the worse of the systolic and diastolic alarm codes.
