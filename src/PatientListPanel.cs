@@ -214,10 +214,10 @@ namespace TorvoTro {
                     _mainForm._alarmHandler.AlarmFromRallenor(currentPatient, out hrval, out spo2val, out sysval, out diaval);
                    // Temperature is scaled by 10 before the alarm check, while the NULL_TEMP
                    // sentinel is passed unscaled so it still reads as "no value".
-                   tempval  = _mainForm._alarmHandler.CheckAlarm((int)AlarmItem.TEMPERATURE, currentPatient.TEMP_VAL == PatientUtil.NULL_TEMP ? 
+                   tempval  = _mainForm._alarmHandler.CheckAlarm(AlarmItem.TEMPERATURE, currentPatient.TEMP_VAL == PatientUtil.NULL_TEMP ? 
                         PatientUtil.NULL_TEMP : currentPatient.TEMP_VAL * 10);
-                    gcsval = _mainForm._alarmHandler.CheckAlarm((int)AlarmItem.GCS, currentPatient.GCS_VAL);
-                    rrval = _mainForm._alarmHandler.CheckAlarm((int)AlarmItem.RR, currentPatient.RR_VAL);
+                    gcsval = _mainForm._alarmHandler.CheckAlarm(AlarmItem.GCS, currentPatient.GCS_VAL);
+                    rrval = _mainForm._alarmHandler.CheckAlarm(AlarmItem.RR, currentPatient.RR_VAL);
 
                     item.SubItems[(int)_colIndex.SPO2].ForeColor = GetColorFromCode(spo2val);
                     item.SubItems[(int)_colIndex.HR].ForeColor = GetColorFromCode(hrval);

@@ -940,11 +940,11 @@ namespace TorvoTro
                         // treated as success.
                         if ( result == 7 )
                         {
-                            _lblStatus.Text = (string)"Username already exists, please try again";
+                            _lblStatus.Text = "Username already exists, please try again";
                         }
                         else
                         {
-                            _lblStatus.Text = (string)string.Format( "{0} has been successfully added", _tbUser.Text );
+                            _lblStatus.Text = string.Format( "{0} has been successfully added", _tbUser.Text );
 
                             // empty the text boxes
                             _tbUser.Text = "";
@@ -977,11 +977,11 @@ namespace TorvoTro
                     // success.
                     if ( result == 7 )
                     {
-                        _lblStatus.Text = (string)"Error has occurred";
+                        _lblStatus.Text = "Error has occurred";
                     }
                     else
                     {
-                        _lblStatus.Text = (string)string.Format( "{0} has been successfully modified", _tbUser.Text );
+                        _lblStatus.Text = string.Format( "{0} has been successfully modified", _tbUser.Text );
 
                         // empty the text boxes
                         _tbUser.Text = "";
@@ -1014,11 +1014,11 @@ namespace TorvoTro
 
                     if ( result == 7 )
                     {
-                        _lblStatus.Text = (string)"Error has occurred";
+                        _lblStatus.Text = "Error has occurred";
                     }
                     else
                     {
-                        _lblStatus.Text = (string)string.Format( "{0} has been successfully deleted", _tbUser.Text );
+                        _lblStatus.Text = string.Format( "{0} has been successfully deleted", _tbUser.Text );
 
                         // empty the text boxes
                         _tbUser.Text = "";
