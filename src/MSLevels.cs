@@ -501,17 +501,17 @@ namespace TorvoTro
 				this.y2 = (this.y1 = 0);
 				this.lp_ptr = 0;
 			}
-			int num = this.lp_ptr - 6;
-			if (num < 0)
+			int delayed = this.lp_ptr - 6;
+			if (delayed < 0)
 			{
-				num += 12;
+				delayed += 12;
 			}
 			// This is a recursive low-pass: y = 2y1 - y2 + x - 2x[n-6] + x[n-12]. Its DC gain is
 			// 36, which the division below removes.
-			int num2 = (this.y1 << 1) - this.y2 + datum - (this.lp_data[num] << 1) + this.lp_data[this.lp_ptr];
+			int output = (this.y1 << 1) - this.y2 + datum - (this.lp_data[delayed] << 1) + this.lp_data[this.lp_ptr];
 			this.y2 = this.y1;
-			this.y1 = num2;
-			int result = num2 / 36;
+			this.y1 = output;
+			int result = output / 36;
 			this.lp_data[this.lp_ptr] = datum;
 			if (++this.lp_ptr == 12)
 			{
@@ -534,12 +534,12 @@ namespace TorvoTro
 			// y is a running sum of the last 29 inputs. The output is the input from 14 samples
 			// ago minus the window mean, a delay-matched high-pass.
 			this.y += datum - this.hp_data[this.hp_ptr];
-			int num = this.hp_ptr - 14;
-			if (num < 0)
+			int delayed = this.hp_ptr - 14;
+			if (delayed < 0)
 			{
-				num += 29;
+				delayed += 29;
 			}
-			int result = this.hp_data[num] - this.y / 29;
+			int result = this.hp_data[delayed] - this.y / 29;
 			this.hp_data[this.hp_ptr] = datum;
 			if (++this.hp_ptr == 29)
 			{
@@ -971,94 +971,94 @@ namespace TorvoTro
 
 		private double CalculateMean(double[] values)
 		{
-			int num = 0;
-			double num2 = 0.0;
+			int count = 0;
+			double sum = 0.0;
 			for (int i = 0; i < values.Length; i++)
 			{
 				// The invalid marker is compared exactly, so it must be the same double passed to
 				// the constructor.
 				if (values[i] != this._invalid)
 				{
-					num2 += values[i];
-					num++;
+					sum += values[i];
+					count++;
 				}
 			}
 			// A mean needs at least 40 valid samples, otherwise it reports the invalid marker.
-			if (num < 40)
+			if (count < 40)
 			{
 				return this._invalid;
 			}
-			return num2 / (double)num;
+			return sum / count;
 		}
 
 	    private double _depCalculateSlope(double[] values, double meanValue)
 		{
-			double num = 0.0;
-			double num2 = 0.0;
-			double num3 = 0.0;
+			double numerator = 0.0;
+			double denominator = 0.0;
+			double middle = 0.0;
 			double result = 0.0;
-			int num4 = 0;
-			num3 = (double)(values.Length / 2);
+			int missing = 0;
+			middle = values.Length / 2;
 			for (int i = 0; i < values.Length; i++)
 			{
 				if (values[i] != this._invalid)
 				{
-					num2 += (double)((i - (int)num3) * (i - (int)num3));
-					if (num2 != 0.0)
+					denominator += (i - (int)middle) * (i - (int)middle);
+					if (denominator != 0.0)
 					{
-						num += (values[i] - meanValue) * (double)(i - (int)num3);
+						numerator += (values[i] - meanValue) * (i - (int)middle);
 					}
 				}
 				else
 				{
-					num4++;
+					missing++;
 				}
 			}
-			if (num4 > 40 && num2 != 0.0 && meanValue != this._invalid)
+			if (missing > 40 && denominator != 0.0 && meanValue != this._invalid)
 			{
 				result = this._invalid;
 			}
 			else
 			{
-				result = num / num2 * 180.0;
+				result = numerator / denominator * 180.0;
 			}
 			return result;
 		}
 
 		private double CalculateSlope(double[] values, double meanValue)
 		{
-			double num = 0.0;
-			double num2 = 0.0;
+			double numerator = 0.0;
+			double denominator = 0.0;
 			double result = 0.0;
-			int num3 = 0;
-			double num4 = 0.0;
-			double num5 = 0.0;
-			double num6 = 0.0;
-			double num7 = 0.0;
+			int count = 0;
+			double sumIndex = 0.0;
+			double sumValue = 0.0;
+			double sumProduct = 0.0;
+			double sumIndexSquared = 0.0;
 			for (int i = 0; i < values.Length; i++)
 			{
 				if (values[i] != this._invalid)
 				{
-					num3++;
-					num4 += (double)i;
-					num5 += values[i];
-					num6 += i * values[i];
-					num7 += (double)(i * i);
+					count++;
+					sumIndex += i;
+					sumValue += values[i];
+					sumProduct += i * values[i];
+					sumIndexSquared += i * i;
 				}
 			}
 			// This is a least-squares slope over sample index, skipping invalid samples, scaled by
 			// 180. For the values 1, 2, 3 the slope is 1 per sample, giving 180.
-			num = num3 * num6 - num4 * num5;
-			num2 = num3 * num7 - num4 * num4;
+			numerator = count * sumProduct - sumIndex * sumValue;
+			denominator = count * sumIndexSquared - sumIndex * sumIndex;
 			// The slope is invalid when more than 40 samples are missing or all valid samples
 			// share one index.
-			if (num3 < values.Length - 40 || num2 == 0.0)
+			if (count < values.Length - 40 || denominator == 0.0)
 			{
 				result = this._invalid;
 			}
 			else
 			{
-				result = num / num2 * 180.0;
+				result = numerator / denominator * 180.0;
 			}
 			return result;
 		}
