@@ -93,7 +93,7 @@ namespace TorvoTro
             {
                 // A new folder name joins the monitoring start time and the unique id. That keeps
                 // the trailing-id search above able to find it next time.
-                _directory = String.Format(Program.DIRECTORY_DRIVE + "\\MIVAREL DATA\\{0:MM-dd-yyyy-hh-mm-ss}_{1}", patient.monitoring_period_start, new String(patient.unique_id));
+                _directory = String.Format(Program.DIRECTORY_DRIVE + "\\MIVAREL DATA\\{0:MM-dd-yyyy-HH-mm-ss}_{1}", patient.monitoring_period_start, new String(patient.unique_id));
             }
              else{
                  _directory = String.Format("{0}", foldersNames[0]);
@@ -461,9 +461,8 @@ namespace TorvoTro
             
             //write waveforms to disk
             int index;
-            // The loop count comes from the patient's record count, while the reads come from the
-            // sensor's data file.
-            for (int i = 0; i < patient.data_sequence_number; i++)
+            // The loop count comes from the sensor's own record count, as the reads do.
+            for (int i = 0; i < dongle.data_sequence_number; i++)
             {
                 
                 buffer = _fileHandling.ReadDongleData(dongle.data_file_handle, i, 1);
@@ -804,7 +803,7 @@ namespace TorvoTro
             
             //write waveforms to disk
 
-            for (int i = 0; i < patient.data_sequence_number; i++)
+            for (int i = 0; i < dongle.data_sequence_number; i++)
             {
                 buffer = _fileHandling.ReadDongleData(dongle.data_file_handle, i, 1);
                 _rallenorAdaptor.ExtractDongleWaveform(patientRespWave, buffer);

@@ -59,6 +59,7 @@ namespace TorvoTro
 
         public void StartListening()
         {
+            int count = 0;
             if( _isListening == true )
                 return;
             
@@ -66,13 +67,29 @@ namespace TorvoTro
             while (_isListening)
             {
                 _isListening = true;
-            _socket = _server.AcceptSocket();
+            try
+            {
+                _socket = _server.AcceptSocket();
+            }
+            catch
+            {
+                // Shutdown stopped the listener.
+                _isListening = false;
+                break;
+            }
 
             while( _socket.Connected == true)
             {
                 try
                 {
-                    _bytes_received = _socket.Receive(_receive_buffer, 20, SocketFlags.None);
+                    // A request may arrive split across reads: read until all 20 bytes are in or
+                    // the client closes.
+                    _bytes_received = 0;
+                    do
+                    {
+                        count = _socket.Receive(_receive_buffer, _bytes_received, 20 - _bytes_received, SocketFlags.None);
+                        _bytes_received += count;
+                    } while (count > 0 && _bytes_received < 20);
                     if (_bytes_received == 20)
                     {
                         if (_receive_buffer[0] == 255 && _receive_buffer[1] == 0)
@@ -98,7 +115,7 @@ namespace TorvoTro
                             }
                         }
                     }
-                    else if (_bytes_received == 0)
+                    else if (count == 0)
                     {
                         _socket.Shutdown(SocketShutdown.Both);
                         _socket.Close();
@@ -108,7 +125,12 @@ namespace TorvoTro
                 catch (SocketException)
                 {
                     Console.Error.WriteLine("Error with 12");
-                    _socket.Shutdown(SocketShutdown.Both);
+                    try
+                    {
+                        // The socket is already closed when Shutdown ended the receive.
+                        _socket.Shutdown(SocketShutdown.Both);
+                    }
+                    catch { }
                     _socket.Close();
                     break;
                 }
@@ -119,6 +141,7 @@ namespace TorvoTro
 
         public void StartRallenorListening()
         {
+            int count = 0;
             if (_isListening == true)
                 return;
 
@@ -126,19 +149,35 @@ namespace TorvoTro
             while (_isListening)
             {
                 _isListening = true;
-                _socket = _server.AcceptSocket();
+                try
+                {
+                    _socket = _server.AcceptSocket();
+                }
+                catch
+                {
+                    // Shutdown stopped the listener.
+                    _isListening = false;
+                    break;
+                }
 
                 while (_socket.Connected == true)
                 {
                     try
                     {
-                        _bytes_received = _socket.Receive(_receive_buffer, 512, SocketFlags.None);
-                        if (CheckRallenorPack(_receive_buffer) && _patientContainer.fileHandling.CheckForErrors(_receive_buffer) == 1)
+                        // A record may arrive split across reads: read until all 512 bytes are in
+                        // or the client closes.
+                        _bytes_received = 0;
+                        do
+                        {
+                            count = _socket.Receive(_receive_buffer, _bytes_received, 512 - _bytes_received, SocketFlags.None);
+                            _bytes_received += count;
+                        } while (count > 0 && _bytes_received < 512);
+                        if (_bytes_received == 512 && CheckRallenorPack(_receive_buffer) && _patientContainer.fileHandling.CheckForErrors(_receive_buffer) == 1)
                         {
                             _patientContainer.LoadPatientData(ref _receive_buffer, IPAddress.Broadcast.ToString(), false, true, false);
                             _patientContainer.SaveFileData(_receive_buffer);
                         }
-                        else if (_bytes_received == 0)
+                        else if (count == 0)
                         {
                             _socket.Shutdown(SocketShutdown.Both);
                             _socket.Close();
@@ -148,7 +187,12 @@ namespace TorvoTro
                     catch (SocketException)
                     {
                         Console.Error.WriteLine("Error with 12");
-                        _socket.Shutdown(SocketShutdown.Both);
+                        try
+                        {
+                            // The socket is already closed when Shutdown ended the receive.
+                            _socket.Shutdown(SocketShutdown.Both);
+                        }
+                        catch { }
                         _socket.Close();
                         break;
                     }

@@ -292,7 +292,7 @@ namespace TorvoTro
                 if (CheckRallenorPack(this._stateObject.processBuffer, this._stateObject.lastRead))
                 {
                     // Get the dsn for manual reception
-                    this._requestedDsn = (int)this._stateObject.processBuffer[this._stateObject.lastRead + 15] << 16 |
+                    this._receivedDsn = (int)this._stateObject.processBuffer[this._stateObject.lastRead + 15] << 16 |
                             (int)this._stateObject.processBuffer[this._stateObject.lastRead + 16] << 8 |
                             (int)this._stateObject.processBuffer[this._stateObject.lastRead + 17];
 

@@ -251,6 +251,9 @@ namespace TorvoTro {
                     else if (currentPatient.battery_life < 45) {
                         item.SubItems[(int)_colIndex.BATTERY].ForeColor = Color.Yellow;
                     }
+                    else {
+                        item.SubItems[(int)_colIndex.BATTERY].ForeColor = Color.Lime;
+                    }
                 }
             }
         }

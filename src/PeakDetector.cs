@@ -187,8 +187,8 @@ namespace TorvoTro
 						this.calibration_buffer[this.k * 230 + i] = this.ecg_process_buffer[i];
 						i++;
 					}
+					this.k++;
 				}
-				this.k++;
 			}
 			if (this.calibrate == 0)
 			{
@@ -200,10 +200,9 @@ namespace TorvoTro
 				while (num2 < 10 && this.peak_indicies[num2] > 0)
 				{
 					this.peaks[this.peak_count] = this.peak_indicies[num2];
-					// 230 samples per second, so an interval of 230 is 1 s. The msec array divides
-					// by 2.3, giving units of 10 ms rather than 1 ms.
+					// 230 samples per second, so an interval of 230 is 1 s, or 1000 ms.
 					this.peaks_in_sec[this.peak_count] = (double)this.peak_indicies[num2] / 230.0;
-					this.peaks_in_msec[this.peak_count] = (double)this.peak_indicies[num2] * 100.0 / 230.0;
+					this.peaks_in_msec[this.peak_count] = (double)this.peak_indicies[num2] * 1000.0 / 230.0;
 					this.peak_count = (this.peak_count + 1) % this.peaks.Length;
 					if (this.peak_count == 0)
 					{
@@ -225,18 +224,20 @@ namespace TorvoTro
 			double num = 0.0;
 			int num2 = 0;
 			int[] array = new int[10];
+			int[] recent = new int[10];
 			for (int i = 0; i < 10; i++)
 			{
 				array[i] = 0;
+				recent[i] = this.peaks[(this.peak_count + this.peaks.Length - 1 - i) % this.peaks.Length];
 			}
-			// Only the first 10 ring slots are read, not the most recent ones, and a 0 entry ends
-			// the scan.
-			for (int i = 0; i < 10 && this.peaks[i] != 0; i++)
+			// The 10 most recent intervals are read, newest first, and a 0 entry (a slot not yet
+			// filled) ends the scan.
+			for (int i = 0; i < 10 && recent[i] != 0; i++)
 			{
-				for (int j = 0; j < 10 && this.peaks[j] != 0; j++)
+				for (int j = 0; j < 10 && recent[j] != 0; j++)
 				{
-					double num4 = (double)this.peaks[i];
-					double num5 = (double)this.peaks[j];
+					double num4 = (double)recent[i];
+					double num5 = (double)recent[j];
 					if (num4 < num5)
 					{
 						double num6 = num5;
@@ -251,9 +252,9 @@ namespace TorvoTro
 			}
 			for (int i = 0; i < 10; i++)
 			{
-				if (this.peaks[i] > 0 && array[i] >= 3)
+				if (recent[i] > 0 && array[i] >= 3)
 				{
-					num += (double)this.peaks[i];
+					num += (double)recent[i];
 					num2++;
 				}
 			}
@@ -652,7 +653,7 @@ namespace TorvoTro
 							array[k] = array[k + 1];
 						}
 						array[k] = 0;
-						i = 0;
+						i = -1;
 						j = 20;
 					}
 				}

@@ -11,7 +11,8 @@ namespace TorvoTro
     {
         #region Constants
         private const long classId = 42;
-        private const int MAX_IP_TAGS = 30;
+        // One tag for each record that the process buffer can hold unread.
+        private const int MAX_IP_TAGS = BUFFER_SIZE / PACKET_SIZE + 1;
         private const int BUFFER_SIZE = 30481;
         private const int PACKET_SIZE = 512;
         public const int RALLENOR_UDP_PORT = 2001;

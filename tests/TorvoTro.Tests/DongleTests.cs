@@ -20,17 +20,24 @@ namespace TorvoTro.Tests
         public void A_dongle_record_reaches_its_patient_through_the_dongle_server_and_is_stored()
         {
             using (Station station = Station.Start(MivarelConfig.HIGH))
-            using (BedsideMonitor monitor = Station.Monitor("DN01"))
+            using (BedsideMonitor monitor = Station.Monitor("DN01", 30))
             {
                 Patient patient = station.WaitForPatient("DN01");
+                Dongle received;
                 using (EtCO2Dongle dongle = Dongle(7, "DN01"))
                 {
                     Assert.True(Station.WaitFor(() => patient.dongle_number == 7, 5000));
-                    Dongle received = station.Container.GetDongleByPatientUniqueId(patient.unique_id);
+                    received = station.Container.GetDongleByPatientUniqueId(patient.unique_id);
                     Assert.Equal(41, received.etco2);
                     Assert.Equal(12, received.respitory_rate);
                     Assert.True(File.Exists("MIVAREL DATA/dongle_7_DN01.dat"));
                 }
+
+                // The export writes the dongle's own records, here fewer than its patient's.
+                Station.Pump(1200);
+                new FileClosing(station.Form).WriteFiles(patient, null, 0);
+                string folder = "MIVAREL DATA/" + patient.monitoring_period_start.ToString("MM-dd-yyyy-HH-mm-ss") + "_DN01";
+                Assert.Equal(2 + received.data_sequence_number * 20, File.ReadAllLines(folder + "/DN01_resp_dongle.xls").Length);
             }
         }
 

@@ -24,7 +24,7 @@ namespace TorvoTro.Tests
                 patient.hrv_lf = 4;
                 int marked = patient.data_sequence_number + 2;
                 Assert.True(Station.WaitFor(() => patient.data_sequence_number > marked, 5000));
-                string folder = "MIVAREL DATA/" + patient.monitoring_period_start.ToString("MM-dd-yyyy-hh-mm-ss") + "_EX01";
+                string folder = "MIVAREL DATA/" + patient.monitoring_period_start.ToString("MM-dd-yyyy-HH-mm-ss") + "_EX01";
                 Directory.CreateDirectory(folder);
                 File.WriteAllLines(folder + "/EX01_numerics.xls", Enumerable.Repeat("stale", 500));
                 int records = patient.data_sequence_number;

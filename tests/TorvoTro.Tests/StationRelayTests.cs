@@ -4,6 +4,7 @@ using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
+using System.Threading;
 using MonitorStandIn;
 using Xunit;
 
@@ -142,7 +143,11 @@ namespace TorvoTro.Tests
                     request[5] = 2;
                     Encoding.ASCII.GetBytes(uid, 0, 4, request, 6);
                     request[19] = BedsideMonitor.Checksum(request, 19);
-                    stream.Write(request, 0, 20);
+                    // Each request arrives in two parts.
+                    stream.Write(request, 0, 8);
+                    stream.Flush();
+                    Thread.Sleep(300);
+                    stream.Write(request, 8, 12);
                 }
                 byte[] reply = new byte[512];
                 Assert.True(BedsideMonitor.Read(stream, reply));

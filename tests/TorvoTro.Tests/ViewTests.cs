@@ -148,5 +148,22 @@ namespace TorvoTro.Tests
                 }
             }
         }
+
+        [Fact]
+        public void The_list_battery_cell_is_yellow_while_low_and_green_again_once_recharged()
+        {
+            using (Station station = Station.Start(MivarelConfig.LIMITED_HIGH))
+            using (BedsideMonitor monitor = new BedsideMonitor("BT01") { Battery = 30 })
+            {
+                monitor.Start(new IPEndPoint(IPAddress.Loopback, 2001), 0);
+                station.WaitForPatient("BT01");
+                ListView view = (ListView)Station.Get(station.Form.Controls.OfType<PatientListPanel>().Single(), "_lvData");
+                Assert.True(Station.WaitFor(() => view.Items.Count == 1 && view.Items[0].SubItems[14].ForeColor == System.Drawing.Color.Yellow, 5000));
+                monitor.Battery = 90;
+                Assert.True(Station.WaitFor(() => view.Items[0].SubItems[14].Text == "90", 5000));
+                Station.Pump(1200);
+                Assert.Equal(System.Drawing.Color.Lime, view.Items[0].SubItems[14].ForeColor);
+            }
+        }
     }
 }
